@@ -1,0 +1,15 @@
+using FairyGUI;
+
+namespace ET
+{
+    /// <summary>
+    /// Passes the given panel straight to MapComponentSystem.Awake.
+    /// </summary>
+    public class MapComponentAwakeSystem : AwakeSystem<MapComponent, GComponent>
+    {
+        protected override void Awake(MapComponent self, GComponent component)
+        {
+            MapComponentSystem.Awake(self, component);
+        }
+    }
+}
