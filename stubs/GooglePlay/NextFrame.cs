@@ -1,0 +1,31 @@
+// Stand-in helper for Google Play's asynchronous operations (Play services not available here): runs work on the next simulated frame; Engine.Reset drops what is pending.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Google.Play.Review
+{
+    internal static class NextFrame
+    {
+        static readonly List<Action> pending = new List<Action>();
+
+        static NextFrame()
+        {
+            Engine.OnFrame += RunPending;
+            Engine.OnReset += pending.Clear;
+        }
+
+        internal static void Run(Action action) => pending.Add(action);
+
+        static void RunPending()
+        {
+            var due = pending.ToArray();
+            pending.Clear();
+            foreach (var action in due)
+            {
+                try { action(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+    }
+}
