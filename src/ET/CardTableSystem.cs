@@ -305,10 +305,10 @@ namespace ET
                 await HandSystem.coTweenBust(hand);
             }
 
-            // A double ends hitting on this hand. Only the First hand hands over to the dealer; a
+            // A double ends hitting on this hand. Only the Main hand hands over to the dealer; a
             // split hand re-enables the buttons for the next hand.
             hand.IsHitting = false;
-            if (hand.handType == EHandType.First)
+            if (hand.handType == EHandType.Main)
             {
                 EventSystem.Instance.Publish(SceneHelper.DomainScene(self), new ShowHideGameBtnsPanel()
                 {
@@ -360,7 +360,7 @@ namespace ET
             {
                 //爆牌
                 await HandSystem.coTweenBust(hand);
-                if (hand.handType == EHandType.First)
+                if (hand.handType == EHandType.Main)
                 {
                     EventSystem.Instance.Publish(SceneHelper.DomainScene(self), new ShowHideGameBtnsPanel()
                     {
@@ -405,7 +405,7 @@ namespace ET
         {
             Player player=self.GetPlayerBySeatIndex(0);
             Hand hand = PlayerSystem.Stand(player);
-            if(hand.handType== EHandType.First)
+            if(hand.handType== EHandType.Main)
             {
                 //blackJack判断
                 if (HandSystem.IsBlackJack(hand))

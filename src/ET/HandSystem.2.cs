@@ -389,7 +389,7 @@ namespace ET
             // stays face down until ShowAllCard.
             se.AppendCallback(() =>
             {
-                if (isSecondCard && player.PlayerIdentity==EPlayerIdentity.Master)
+                if (isSecondCard && player.PlayerIdentity==EPlayerIdentity.Makers)
                 {
                     card.mSprite.sprite = card.imgBg; 
                 }

@@ -7,7 +7,7 @@ namespace ET
     public class HandAwakeSystem : AwakeSystem<Hand, EHandType>
     {
         /// <summary>
-        /// The hand type is fixed at creation; table logic uses First to tell the main hand from
+        /// The hand type is fixed at creation; table logic uses Main to tell the main hand from
         /// split hands.
         /// </summary>
         protected override void Awake(Hand self, EHandType handType)

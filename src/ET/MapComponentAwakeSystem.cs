@@ -5,6 +5,7 @@ namespace ET
     /// <summary>
     /// Passes the given panel straight to MapComponentSystem.Awake.
     /// </summary>
+    [ObjectSystem]
     public class MapComponentAwakeSystem : AwakeSystem<MapComponent, GComponent>
     {
         protected override void Awake(MapComponent self, GComponent component)

@@ -18,6 +18,7 @@ namespace ET
 		public GButton btnShop;
 	}
 
+    [ObjectSystem]
     public class MenuBottomComponentAwakeSystem : AwakeSystem<MenuBottomComponent, GComponent, WindowId>
     {
         protected override void Awake(MenuBottomComponent self, GComponent component, WindowId windowId)

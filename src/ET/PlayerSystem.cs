@@ -156,7 +156,7 @@ namespace ET
             var currHand = self.GetCurrentHand();
             currHand.AddCard(card);
             
-            if (self.PlayerIdentity==EPlayerIdentity.Master)
+            if (self.PlayerIdentity==EPlayerIdentity.Makers)
             {
                 currHand.AIUpdateIsHitting();
             }

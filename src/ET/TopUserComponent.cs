@@ -28,6 +28,7 @@ namespace ET
 		public GTextField txtUserName;
 	}
 
+    [ObjectSystem]
     public class TopUserComponentAwakeSystem : AwakeSystem<TopUserComponent, GComponent, WindowId>
     {
         protected override void Awake(TopUserComponent self, GComponent component, WindowId windowId)
@@ -52,10 +53,10 @@ namespace ET
 			self.mPanel = component;
 			self.openWindowId = windowId;
 
-			var userInfo = UserData.Instance;
+			var userInfo = UserData.Instance.userInfo;
 
 			self.txtCash = self.mPanel.GetChild("cashNum").asTextField;
-			self.txtCash.text = string.Format("{0:N0}", userInfo.money);
+			self.txtCash.text = string.Format("{0:N0}", userInfo.cash);
 			self.txtDice = self.mPanel.GetChild("diceNum").asTextField;
 			self.txtDice.text = userInfo.dice.ToString();
 			self.txtUserName = self.mPanel.GetChild("userName").asTextField;

@@ -1,12 +1,11 @@
 using System;
-using ET.EventType;
 using QFramework;
 using UnityEngine;
 
 namespace ET
 {
     [Event(SceneType.CardTableScene)]
-    public class RefreshDiceProgressChange : AEvent<UIEvent.RefreshDiceProgressChange>
+    public class RefreshDiceProgressChange_TweenDiceProgress : AEvent<UIEvent.RefreshDiceProgressChange>
     {
         /// <summary>
         /// Spreads the added progress over as many full bars as it covers, granting one die per
@@ -52,7 +51,7 @@ namespace ET
     }
 
     [Event(SceneType.CardTableScene)]
-    public class RefreshPurchaseInProgress : AEvent<UIEvent.RefreshPurchaseInProgress>
+    public class RefreshPurchaseInProgress_ShowHideWaiting : AEvent<UIEvent.RefreshPurchaseInProgress>
     {
         /// <summary>
         /// The waiting window covers the screen for the whole purchase and closes once it is no
@@ -74,7 +73,7 @@ namespace ET
     }
 
     [Event(SceneType.CardTableScene)]
-    public class RefreshPuzzleComponent : AEvent<UIEvent.RefreshPuzzleComponent>
+    public class RefreshPuzzleComponent_RefreshPuzzles : AEvent<UIEvent.RefreshPuzzleComponent>
     {
         protected override async ETTask Run(Scene scene, UIEvent.RefreshPuzzleComponent args)
         {
@@ -93,7 +92,7 @@ namespace ET
     }
 
     [Event(SceneType.CardTableScene)]
-    public class RefreshUITopDiceChange : AEvent<UIEvent.RefreshUITopDiceChange>
+    public class RefreshUITopDiceChange_TweenTopDice : AEvent<UIEvent.RefreshUITopDiceChange>
     {
         protected override async ETTask Run(Scene scene, UIEvent.RefreshUITopDiceChange args)
         {
@@ -122,7 +121,7 @@ namespace ET
     }
 
     [Event(SceneType.CardTableScene)]
-    public class ShowBetPanel : AEvent<UIEvent.ShowBetPanel>
+    public class ShowBetPanel_ShowGamePlayBetPanel : AEvent<UIEvent.ShowBetPanel>
     {
         protected override async ETTask Run(Scene scene, UIEvent.ShowBetPanel args)
         {
@@ -138,16 +137,23 @@ namespace ET
     }
 
     [Event(SceneType.CardTableScene)]
-    public class ShowHideBetTotalAmount : AEvent<UIEvent.ShowHideBetTotalAmount>
+    public class ShowHideBetTotalAmount_ShowHideMyBetCash : AEvent<UIEvent.ShowHideBetTotalAmount>
     {
         protected override async ETTask Run(Scene scene, UIEvent.ShowHideBetTotalAmount args)
         {
+            var wD = UIManageSystem.Get(UIManage.Instance, WindowId.UIGamePlay);
+            if (wD != null)
+            {
+                // The bet on the table is shown only if the gameplay window is open.
+                UIGamePlaySystem.ShowHideMyBetCash(wD.GetComponent<UIGamePlay>(), args.IsShow);
+            }
+
             await ETTask.CompletedTask;
         }
     }
 
     [Event(SceneType.CardTableScene)]
-    public class ShowHideBuyInsured : AEvent<UIEvent.ShowHideBuyInsured>
+    public class ShowHideBuyInsured_ShowInsuredPanel : AEvent<UIEvent.ShowHideBuyInsured>
     {
         protected override async ETTask Run(Scene scene, UIEvent.ShowHideBuyInsured args)
         {
@@ -171,7 +177,7 @@ namespace ET
 
 
     [Event(SceneType.CardTableScene)]
-    public class ShowHideGameBtnsPanel : AEvent<UIEvent.ShowHideGameBtnsPanel>
+    public class ShowHideGameBtnsPanel_ShowHideGameBtns : AEvent<UIEvent.ShowHideGameBtnsPanel>
     {
         protected override async ETTask Run(Scene scene, UIEvent.ShowHideGameBtnsPanel args)
         {

@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using BaseView;
-using DataMgr;
-using DataMgr.tables;
 using ET.EventCMD;
 using ET.UIEvent;
 using FairyGUI;
@@ -15,6 +12,109 @@ namespace ET
     public static class UIGamePlaySystem
     {
         /// <summary>
+        /// Binds every field to the view and builds the table screen: the menu, both maps, one
+        /// puzzle per atlas being collected, the cash and dice, and the 3D dice.
+        /// </summary>
+        public static void InitUI(this UIGamePlay self)
+        {
+            UIWindow uiWindow = (self.Parent as UIWindow);
+            self.mPanel = uiWindow.mPanel;
+
+            self.btnDice = self.mPanel.GetChild("btnDice").asButton;
+            self.btnDice.onClick.Set(() => { self.coRandomDice().Coroutine(); });
+
+            // The menu opens on its button and closes on any touch outside it (StageTouchBegin).
+            self.menuBtnsPanel = self.mPanel.GetChild("menuBtnsPanel").asCom;
+            self.menuBtnsPanel.visible = false;
+            self.btnMenu = self.mPanel.GetChild("btnMenu").asButton;
+            self.btnMenu.onClick.Set(() => { self.menuBtnsPanel.visible = true; });
+            self.menuBtnsPanel.GetChild("btnRule").asButton.onClick.Set(() =>
+            {
+                self.menuBtnsPanel.visible = false;
+                UIManageSystem.ShowUI(UIManage.Instance, WindowId.UIGameRule);
+            });
+            self.menuBtnsPanel.GetChild("btnSetting").asButton.onClick.Set(() =>
+            {
+                self.menuBtnsPanel.visible = false;
+                UIManageSystem.ShowUI(UIManage.Instance, WindowId.UISetting);
+            });
+            self.menuBtnsPanel.GetChild("btnHome").asButton.onClick.Set(() =>
+            {
+                self.menuBtnsPanel.visible = false;
+                EventSystem.Instance.Publish(self.DomainScene(), new ExitGameScene());
+            });
+
+            self.mMapComponent = self.AddChild<MapComponent, GComponent>(self.mPanel.GetChild("map").asCom);
+            self.mMapBigComponent = self.AddChild<MapComponent, GComponent>(self.mPanel.GetChild("mapBig").asCom);
+
+            self.topHeaderPanel = self.mPanel.GetChild("topHeaderPanel").asCom;
+            self.txtDebris = self.topHeaderPanel.GetChild("txtDebris").asTextField;
+            GameObject itemPuzzle = DataMgr.LoadGameObject<GameObject>("ItemPuzzle");
+            int[] atlasIds = UserDataSystem.GetCollectingTask(UserData.Instance);
+            for (int i = 0; i < atlasIds.Length; i++)
+            {
+                self.InitPuzzleComponent(self.topHeaderPanel.GetChild("puzzle" + (i + 1)).asCom, itemPuzzle, atlasIds[i]);
+            }
+            self.RefreshPuzzleComponent();
+
+            // The action, insurance and bet panels stay hidden until the round asks for them.
+            self.btnsPanel = self.mPanel.GetChild("btnsPanel").asCom;
+            self.btnsPanel.visible = false;
+            self.showBtns = self.mPanel.GetTransition("showBtns");
+            self.insuredPanel = self.mPanel.GetChild("insuredPanel").asCom;
+            self.insuredPanel.visible = false;
+            self.showInsured = self.mPanel.GetTransition("showInsured");
+
+            self.betPanel = self.mPanel.GetChild("betPanel").asCom;
+            self.betPanel.visible = false;
+            self.txtBitTip = self.mPanel.GetChild("txtBitTip").asTextField;
+            self.txtBitTip.visible = false;
+            self.txtMyBetCash = self.mPanel.GetChild("txtMyBetCash").asTextField;
+            self.txtMyBetCash.visible = false;
+            self.betAmountPanel = self.mPanel.GetChild("betAmountPanel").asCom;
+            self.betAmountPanel.visible = false;
+            self.chipsListView = self.betAmountPanel.GetChild("chipsListView").asList;
+            self.txtBetTotalAmount = self.betAmountPanel.GetChild("txtBetTotalAmount").asTextField;
+
+            self.cashPanel = self.mPanel.GetChild("cashPanel").asCom;
+            self.txtMyCash = self.cashPanel.GetChild("txtMyCash").asTextField;
+            self.txtMyCash.text = string.Format("{0:N0}", UserDataSystem.GetCash(UserData.Instance));
+            self.RefreshDice();
+
+            self.Load3DTouzi();
+            FairyEvents.StageTouchBegin.Add(self.StageTouchBegin);
+
+            // Guide step 102 explains the table once it is open.
+            if (UserDataSystem.GetGuideId(UserData.Instance) == 102)
+            {
+                UIGuideHelper.ShowUIGuide();
+            }
+        }
+
+        public static void Destroy(this UIGamePlay self)
+        {
+            FairyEvents.StageTouchBegin.Remove(self.StageTouchBegin);
+            GameObject.Destroy(self.diceRoot);
+            foreach (var com in self.puzzleComs.Values)
+            {
+                GameObject.Destroy(com.objRoot);
+            }
+            self.puzzleComs.Clear();
+        }
+
+        /// <summary>
+        /// The whole bet on the table, split hand included.
+        /// </summary>
+        public static void ShowHideMyBetCash(this UIGamePlay self, bool isShow)
+        {
+            self.txtMyBetCash.visible = isShow;
+            if (isShow)
+            {
+                self.txtMyBetCash.text = string.Format("${0:N0}", CardTableSystem.GetPlayerBetChipAll(CardTable.Instance));
+            }
+        }
+
+        /// <summary>
         /// Creates one puzzle view for the given config id and registers it under that id. Add
         /// throws if the id is already present, so each id may be initialised only once. When the
         /// id is not in the table, config stays null and is passed on as is.
@@ -24,7 +124,7 @@ namespace ET
             var holder = puzzle.GetChild("holder").asGraph;
             var go = GameObject.Instantiate(obj);
             PuzzleConfig config;
-            TbPuzzleConfig.DataMap.TryGetValue(id, out config);
+            DataMgr.tables.TbPuzzleConfig.DataMap.TryGetValue(id, out config);
             PuzzleComponent com = new PuzzleComponent();
             PuzzleComponentSystem.Init(com, go, config);
             var wrapper = new GoWrapper(go);
@@ -47,7 +147,7 @@ namespace ET
                 // Pairs the n-th component in dictionary enumeration order with the n-th task id.
                 var id = list[index];
                 PuzzleConfig config;
-                TbPuzzleConfig.DataMap.TryGetValue(id, out config);
+                DataMgr.tables.TbPuzzleConfig.DataMap.TryGetValue(id, out config);
                 PuzzleComponentSystem.ChangeConfig(com, config);
                 index++;
             }
@@ -481,7 +581,7 @@ namespace ET
         private static void Load3DTouzi(this UIGamePlay self)
         {
             var holder = self.mPanel.GetChild("touzi").asGraph;
-            DataMgr.DataMgr.LoadGameObject<GameObject>("TouZi2",(go)=>
+            DataMgr.LoadGameObject<GameObject>("TouZi2",(go)=>
             {
                 self.diceRoot = GameObject.Instantiate(go);
                 // The model is pushed back along z so that the 3D dice render in front of the UI

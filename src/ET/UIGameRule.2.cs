@@ -34,7 +34,7 @@ namespace ET
 			
 			// The text fills in whenever the asset loads, possibly after the window is already
 			// visible.
-			DataMgr.DataMgr.LoadGameObject<UnityEngine.TextAsset>("GameRule",(t)=>
+			DataMgr.LoadGameObject<UnityEngine.TextAsset>("GameRule",(t)=>
 			{
 				content.text = t.text;
 			},false);

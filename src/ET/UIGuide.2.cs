@@ -27,10 +27,33 @@ namespace ET
     [FriendOf(typeof(UIGuide))]
     public static class UIGuideSystem
     {
+        /// <summary>
+        /// The guide shows the step the player is at: its tip, and its hand over the marker
+        /// pos{step}. The hands sit in the mask, so they move with it.
+        /// </summary>
+        public static void InitUI(this UIGuide self)
+        {
+            UIWindow uiWindow = (self.Parent as UIWindow);
+            self.mPanel = uiWindow.mPanel;
+            int guideId = UserDataSystem.GetGuideId(UserData.Instance);
+            self.guideConfig = DataMgr.tables.TbGuideConfig.Get(guideId);
+
+            self.guide = self.mPanel.GetChild("guide").asCom;
+            self.mask = self.guide.GetChild("mask");
+            self.handL = self.mask.asCom.GetChild("handL");
+            self.handR = self.mask.asCom.GetChild("handR");
+            self.tipCom = self.mPanel.GetChild("tipCom").asCom;
+            self.npc = self.tipCom.GetChild("npc");
+            self.txtTip = self.tipCom.GetChild("txtTip").asTextField;
+
+            self.ShowTips();
+            self.ShowHand(guideId).Coroutine();
+            self.mPanel.GetChild("bg").onClick.Set(() => { self.OnClickBg(); });
+        }
         
         public static async ETTask ShowHand(this UIGuide self, int guideId)
         {
-            // EHand.HIDE leaves both hands at their current visibility.
+            // EHand.NONE leaves both hands at their current visibility.
             if (self.guideConfig.hand == EHand.LEFT)
             {
                 self.handL.visible = true;
@@ -47,7 +70,7 @@ namespace ET
             Vector2 v2 = new Vector2(-5000, 0);
             self.mask.SetXY(v2.x, v2.y);
             await TimerComponent.Instance.WaitFrameAsync();
-            if (self.guideConfig.hand != EHand.HIDE)
+            if (self.guideConfig.hand != EHand.NONE)
             {
                 int off = 0;
                 if (self.guideConfig.hand_top == 1)
@@ -94,7 +117,7 @@ namespace ET
             {
                 self.npc.visible = false;
                 var holder = self.mPanel.GetChild("altas").asGraph;
-                var go = DataMgr.DataMgr.LoadGameObject<GameObject>("Spine10010");
+                var go = DataMgr.LoadGameObject<GameObject>("Spine10010");
                 if (go != null)
                 {
                     var wrapper = new GoWrapper(GameObject.Instantiate(go));
@@ -109,7 +132,7 @@ namespace ET
         /// </summary>
         private static void OnClickBg(this UIGuide self)
         {
-            if (self.guideConfig.hand == EHand.HIDE)
+            if (self.guideConfig.hand == EHand.NONE)
             {
                 if (self.typingEffect != null)
                 {

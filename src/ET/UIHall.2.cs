@@ -1,4 +1,3 @@
-using DataMgr;
 using FairyGUI;
 using UnityEngine;
 namespace ET
@@ -39,7 +38,7 @@ namespace ET
 			// An id of 0 means no lobby character. A missing prefab is skipped in the same way.
 			if (id != 0)
 			{
-				GameObject go = DataMgr.DataMgr.LoadGameObject<GameObject>("Spine"+id);
+				GameObject go = DataMgr.LoadGameObject<GameObject>("Spine"+id);
 				if (go !=null)
 				{
 					var wrapper = new GoWrapper(GameObject.Instantiate(go));

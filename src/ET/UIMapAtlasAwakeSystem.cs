@@ -1,5 +1,3 @@
-using DataMgr;
-using DataMgr.tables;
 using FairyGUI;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using DG.Tweening;
 using FairyGUI;
 using UnityEngine;
-using static ET.UIEvent;
+using ET.UIEvent;
 
 namespace ET
 {

@@ -422,6 +422,7 @@ namespace ET
                 userInfo.dice_prog = 0;
                 userInfo.hall_atlas_id = 0;
                 userInfo.guide_id = 0;
+                userInfo.userName = "Guest";
                 AtlasInfo atlasInfo = new AtlasInfo();
                 atlasInfo.id = 10010;
                 AtlasInfo atlasInfo2 = new AtlasInfo();

@@ -15,6 +15,7 @@ namespace ET
 		public int dice;
 		public int dice_prog;
 		public int guide_id;
+		public string userName;
 		public List<int> collectFull = new List<int>();
 
 		/// <summary>

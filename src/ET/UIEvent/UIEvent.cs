@@ -61,4 +61,20 @@ namespace ET.UIEvent
         public bool purchaseInProgress;
     }
 
+    public struct ShowBetPanel
+    {
+    }
+
+    public struct FirstPaySuccess
+    {
+    }
+
+    public struct ChangePuzzleComponent
+    {
+    }
+
+    public struct RefreshPuzzleComponent
+    {
+    }
+
 }

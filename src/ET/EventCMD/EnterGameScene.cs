@@ -1,0 +1,4 @@
+namespace ET.EventCMD
+{
+    public struct EnterGameScene { }
+}

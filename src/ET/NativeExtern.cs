@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ET
+{
+    public static class NativeExtern
+    {
+        public static string appVersion => Application.version;
+    }
+}
