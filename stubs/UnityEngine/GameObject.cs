@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.GameObject (engine not available here): components, active state, scene membership, placeholder assets.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -75,6 +76,9 @@ namespace UnityEngine
                 return AddComponent(type);
             return null;
         }
+
+        // Only the components the object has (no placeholder adds one), as Unity's GetComponents.
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         Component GetComponentStrict(Type type)
         {
