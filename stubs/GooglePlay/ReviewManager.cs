@@ -1,5 +1,6 @@
 // Stand-in for Google Play's in-app review API (Google.Play.Review, Play services not available here): each flow finishes one frame later with no error.
 using Google.Play.Common;
+using UnityEngine;
 
 namespace Google.Play.Review
 {

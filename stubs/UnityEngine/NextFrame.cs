@@ -1,9 +1,8 @@
-// Stand-in helper for Google Play's asynchronous operations (Play services not available here): runs work on the next simulated frame; Engine.Reset drops what is pending.
+// Part of the engine stand-in: runs work on the next simulated frame (the store's and Play services' answers); Engine.Reset drops what is pending.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
-namespace Google.Play.Review
+namespace UnityEngine
 {
     internal static class NextFrame
     {
