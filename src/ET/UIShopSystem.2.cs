@@ -1,42 +1,34 @@
+using System;
 using FairyGUI;
 
 namespace ET
 {
 	public static partial class UIShopSystem
 	{
-		/// <summary>
-		/// One item per coin pack (product_type 1), in table order; the item's data is its row.
-		/// </summary>
 		static void ShowCoinList(this UIShop self)
 		{
-			self.coinList.RemoveChildrenToPool();
-			int index = 0;
-			foreach (ShopConfig cfg in DataMgr.tables.TbShopConfig.DataList)
-			{
-				if (cfg.product_type == (int)ShopProductType.Coin)
-				{
-					GObject obj = self.coinList.AddItemFromPool();
-					obj.data = cfg;
-					self.RenderCoinListItem(index, obj);
-					index++;
-				}
-			}
+			self.ShowList(self.coinList, ShopProductType.Coin, self.RenderCoinListItem);
+		}
+
+		static void ShowDiceList(this UIShop self)
+		{
+			self.ShowList(self.diceList, ShopProductType.Dice, self.RenderDiceListItem);
 		}
 
 		/// <summary>
-		/// One item per dice pack (product_type 2), in table order; the item's data is its row.
+		/// One item per shop row of the given product type, in table order; the item's data is its row.
 		/// </summary>
-		static void ShowDiceList(this UIShop self)
+		static void ShowList(this UIShop self, GList list, ShopProductType type, Action<int, GObject> render)
 		{
-			self.diceList.RemoveChildrenToPool();
+			list.RemoveChildrenToPool();
 			int index = 0;
 			foreach (ShopConfig cfg in DataMgr.tables.TbShopConfig.DataList)
 			{
-				if (cfg.product_type == (int)ShopProductType.Dice)
+				if (cfg.product_type == (int)type)
 				{
-					GObject obj = self.diceList.AddItemFromPool();
+					GObject obj = list.AddItemFromPool();
 					obj.data = cfg;
-					self.RenderDiceListItem(index, obj);
+					render(index, obj);
 					index++;
 				}
 			}
