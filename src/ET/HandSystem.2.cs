@@ -110,7 +110,7 @@ namespace ET
         public static bool IsBlackJack(this Hand self)
         {
             bool blackjacking = false;
-            if (!self.IsSplitCards)
+            if (!self.IsSplitCards && self.handType == EHandType.Main)
             {
                 blackjacking = self.TotalValue() == 21 && self.Count() == 2 && self.AcesCount() == 1;
             }
