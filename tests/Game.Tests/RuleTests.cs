@@ -1,0 +1,475 @@
+// The rules and branches the jobs rest on: hands, the dealer, settlement, chips, cash, dice, pieces, the guide,
+// the profile, purchases, sound, tables and the library pieces. Table cases order the shoe, then play by taps.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using ET;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RuleTests
+    {
+        static UserInfo Info => UserData.Instance.userInfo;
+
+        /// <summary>Starts from a finished tutorial, logs in and sits at the table until the bet panel shows.</summary>
+        static void AtTable(int cash = 1000, int dice = 1)
+        {
+            UserInfo profile = GameRun.Finished(cash);
+            profile.dice = dice;
+            GameRun.Start(profile);
+            GameRun.Tap("UILogin/btnLogin");
+            GameRun.Tap("UIHall/bottom/btnHome");
+            GameRun.Wait(2f);
+        }
+
+        /// <summary>Puts the named cards (sprite names, e.g. "spadesA") on top of the shoe, in that order.</summary>
+        static void OrderShoe(IEnumerable<string> names)
+        {
+            CardComponent cards = DeckComponent.Instance.cardComp;
+            List<Card> top = names.Select(n => cards.mCards.First(c => c.objCard.name == n)).ToList();
+            cards.mCardsQueue = new Queue<Card>(top.Concat(cards.mCardsQueue.Where(c => !top.Contains(c))));
+        }
+
+        /// <summary>Orders the shoe, bets 100 and deals: player, dealer, player, dealer, then the rest.</summary>
+        static void Deal(string cards)
+        {
+            OrderShoe(cards.Split(','));
+            GameRun.Tap("UIGamePlay/betPanel/btn100");
+            GameRun.Tap("UIGamePlay/betAmountPanel/btn_deal");
+            GameRun.Wait(5.5f);
+        }
+
+        static Card TakeCard(string name) => DeckComponent.Instance.cardComp.mCards.First(c => c.objCard.name == name);
+
+        static bool Grayed(string button) => GameRun.Find("UIGamePlay/btnsPanel/" + button).grayed;
+
+        static UserInfo SavedProfile() =>
+            JsonConvert.DeserializeObject<UserInfo>(PlayerPrefs.GetString(UserData.PlayerPrefsName, ""));
+
+        [Theory]
+        [InlineData("player", "heartsA,hearts6", 17, "7/17")]
+        [InlineData("player", "heartsA,spadesA,hearts9", 21, "11/21")]
+        [InlineData("player", "heartsA,hearts6,heartsK", 17, "17")]
+        [InlineData("player", "heartsK,heartsQ,hearts5", 25, "25")]
+        [InlineData("player", "heartsA,heartsK", 21, "21")]
+        [InlineData("dealer", "heartsA,hearts6", 17, "17")]
+        public void Hand_total_counts_aces_high_until_over_21_and_shows_min_over_max_only_on_a_soft_player_hand(
+            string who, string cards, int total, string text)
+        {
+            AtTable();
+            Player player = who == "player" ? CardTable.Instance.mPlayer : CardTable.Instance.mMaster;
+            foreach (string name in cards.Split(','))
+            {
+                player.AddCard(TakeCard(name));
+            }
+            player.ShowTotalValue();
+            Assert.Equal(total, player.handComp.TotalValue());
+            Assert.Equal(text, player.handComp.txtScore.text);
+        }
+
+        [Theory]
+        [InlineData("heartsA,clubs10,heartsK,clubs7", "", 1150)]                // blackjack stands itself: 3:2
+        [InlineData("heartsA,clubs10,hearts5,clubs7,spades5", "hit", 1100)]     // 21 on three cards: 1:1 only
+        [InlineData("hearts10,clubs10,hearts8,clubs8", "stand", 1000)]          // push: the bet comes back
+        [InlineData("hearts10,clubs10,hearts7,clubs9", "stand", 900)]           // 17 loses to 19
+        [InlineData("hearts10,clubsA,hearts9,clubsK", "insure", 950)]           // lose 100, insurance 50 pays 100
+        public void Settlement_pays_by_the_outcome(string cards, string action, int cashAfter)
+        {
+            AtTable(cash: 1000);
+            Deal(cards);
+            if (action == "stand") GameRun.Tap("UIGamePlay/btnsPanel/btnStand");
+            if (action == "hit") GameRun.Tap("UIGamePlay/btnsPanel/btnHit");
+            if (action == "insure") GameRun.Tap("UIGamePlay/insuredPanel/btnBuy");
+            GameRun.Wait(4f);
+            Assert.Equal(cashAfter, Info.cash);
+            Assert.Equal(cashAfter, SavedProfile().cash);
+        }
+
+        [Fact]
+        public void Split_aces_make_21_but_never_blackjack_and_each_hand_wins_1_to_1()
+        {
+            AtTable(cash: 1000);
+            // Player A, A; dealer 9, 7; the split hand draws K, the main hand Q; the dealer then draws 2.
+            Deal("heartsA,clubs9,spadesA,clubs7,spadesK,heartsQ,diamonds2");
+            GameRun.Tap("UIGamePlay/btnsPanel/btnSplit");
+            GameRun.Wait(3.5f);
+            Player player = CardTable.Instance.mPlayer;
+            Assert.Equal(21, player.splitComp.TotalValue());
+            Assert.Equal(21, player.handComp.TotalValue());
+            Assert.False(player.splitComp.IsBlackJack());
+            Assert.False(player.handComp.IsBlackJack());
+            GameRun.Wait(8f);
+            Assert.Equal(1000 - 200 + 400, Info.cash);
+        }
+
+        [Theory]
+        [InlineData("hearts10,clubs10,hearts9,clubs7,clubs2", 2, 17)]
+        [InlineData("hearts10,clubs6,hearts9,clubsA,clubs2", 2, 17)]                   // soft 17 stands too
+        [InlineData("hearts10,clubs2,hearts9,clubs3,clubs4,clubs5,diamonds3,clubs9", 5, 17)]
+        public void Dealer_draws_below_17_and_stands_on_17_or_more(string cards, int dealerCards, int dealerTotal)
+        {
+            AtTable();
+            Deal(cards);
+            GameRun.Tap("UIGamePlay/btnsPanel/btnStand");
+            GameRun.Wait(3f);
+            Hand dealer = CardTable.Instance.mMaster.handComp;
+            Assert.Equal(dealerCards, dealer.Count());
+            Assert.Equal(dealerTotal, dealer.TotalValue());
+        }
+
+        [Fact]
+        public void Split_is_offered_only_on_a_pair_and_only_on_the_main_hand()
+        {
+            AtTable();
+            Deal("hearts8,clubs10,spades9,clubs7");
+            Assert.True(Grayed("btnSplit"));
+            int cash = Info.cash;
+            GameRun.Tap("UIGamePlay/btnsPanel/btnSplit");
+            Assert.Null(CardTable.Instance.mPlayer.splitComp);
+            Assert.Equal(cash, Info.cash);
+
+            AtTable();
+            // The split hand draws another 8: a pair again, but on the split hand.
+            Deal("hearts8,clubs10,spades8,clubs7,diamonds8,diamonds2");
+            Assert.False(Grayed("btnSplit"));
+            GameRun.Tap("UIGamePlay/btnsPanel/btnSplit");
+            GameRun.Wait(3f);
+            Hand split = CardTable.Instance.mPlayer.splitComp;
+            Assert.Equal(new[] { 8, 8 }, split.Cards.Select(c => c.value));
+            Assert.True(Grayed("btnSplit"));
+        }
+
+        [Fact]
+        public void Double_is_offered_only_on_two_cards()
+        {
+            AtTable();
+            Deal("hearts5,clubs10,hearts4,clubs7,hearts2");
+            Assert.False(Grayed("btnDouble"));
+            GameRun.Tap("UIGamePlay/btnsPanel/btnHit");
+            GameRun.Wait(1f);
+            Assert.True(Grayed("btnDouble"));
+            int cash = Info.cash;
+            GameRun.Tap("UIGamePlay/btnsPanel/btnDouble");
+            GameRun.Wait(1.5f);
+            Assert.Equal(cash, Info.cash);
+            Assert.Equal(3, CardTable.Instance.mPlayer.handComp.Count());
+        }
+
+        [Theory]
+        [InlineData(5, "Chip5")]
+        [InlineData(1000, "Chip1000")]
+        [InlineData(300, "Chip100")]
+        [InlineData(3, "Chip5")]
+        [InlineData(5000, "Chip1000")]
+        public void A_chip_takes_its_own_prefab_or_the_largest_one_below_it(int amount, string prefab)
+        {
+            AtTable();
+            foreach (int denomination in new[] { 5, 25, 100, 500, 1000 })
+            {
+                // Marks each chip prefab with a sprite of its own name, so its clones tell which one was used.
+                GameObject chip = DataMgr.LoadGameObject<GameObject>("Chip" + denomination);
+                chip.GetComponent<SpriteRenderer>().sprite = DataMgr.LoadGameObject<Sprite>("Chip" + denomination);
+            }
+            CardTable.Instance.mPlayer.handComp.BitChipAdd(amount);
+            Transform chipRoot = CardTable.Instance.chipRoot;
+            GameObject placed = chipRoot.GetChild(chipRoot.childCount - 1).gameObject;
+            Assert.Equal(prefab, placed.GetComponent<SpriteRenderer>().sprite.name);
+            Assert.Equal(new[] { amount }, CardTable.Instance.mPlayer.handComp.GetChips());
+        }
+
+        [Theory]
+        [InlineData(100, 100, true, 0)]
+        [InlineData(100, 101, false, 100)]
+        public void A_bet_is_taken_only_when_the_cash_covers_it(int cash, int bet, bool taken, int cashAfter)
+        {
+            GameRun.Start(GameRun.Finished(cash));
+            Assert.Equal(taken, UserDataSystem.BetCash(UserData.Instance, bet));
+            Assert.Equal(cashAfter, Info.cash);
+            Assert.Equal(cashAfter, SavedProfile().cash);
+        }
+
+        [Theory]
+        [InlineData(60, 40, 1, 0)]
+        [InlineData(60, 39, 0, 99)]
+        [InlineData(50, 200, 2, 50)]
+        [InlineData(50, 0, 0, 50)]
+        public void Dice_progress_past_a_full_bar_gives_a_die_per_bar(int progress, int added, int diceGained, int progressAfter)
+        {
+            AtTable(dice: 1);
+            Info.dice_prog = progress;
+            UserDataSystem.AddDiceProgress(UserData.Instance, added);
+            GameRun.Wait(7f);
+            Assert.Equal(1 + diceGained, Info.dice);
+            Assert.Equal(progressAfter, Info.dice_prog);
+            Assert.Equal((1 + diceGained).ToString(), ((FairyGUI.GButton)GameRun.Find("UIGamePlay/btnDice")).title);
+        }
+
+        [Theory]
+        [InlineData(0, 0)]     // no die left
+        [InlineData(5, 107)]   // during the tutorial only step 108 rolls
+        public void Casting_a_die_is_refused_without_one_to_spend(int dice, int guideStep)
+        {
+            AtTable(dice: dice);
+            if (guideStep != 0)
+            {
+                UserData.Instance.IsGuiding = true;
+                Info.guide_id = guideStep;
+            }
+            int node = GameRun.Window<UIGamePlay>(WindowId.UIGamePlay).mMapBigComponent.localMapId;
+            GameRun.Tap("UIGamePlay/btnDice");
+            GameRun.Wait(4f);
+            Assert.Equal(dice, Info.dice);
+            Assert.Equal(node, GameRun.Window<UIGamePlay>(WindowId.UIGamePlay).mMapBigComponent.localMapId);
+            Assert.False(GameRun.IsOpen(WindowId.UIMapEvent));
+            Assert.False(GameRun.IsOpen(WindowId.UIGuide));
+        }
+
+        [Fact]
+        public void A_piece_counts_once_and_nine_finish_the_atlas()
+        {
+            GameRun.Start(GameRun.Finished());
+            UserData data = UserData.Instance;
+            data.DropPuzzle(10011);
+            data.DropPuzzle(10011);
+            Assert.Equal(new[] { 10011 }, Info.collectingTask[10010].collectAtlas);
+            Assert.Equal(new[] { 10011 }, SavedProfile().collectingTask[10010].collectAtlas);
+            for (int id = 10012; id <= 10019; id++)
+            {
+                data.DropPuzzle(id);
+            }
+            Assert.True(Info.collectingTask[10010].complete);
+            Assert.Equal(new[] { 10010 }, Info.collectFull);
+            Assert.DoesNotContain(data.randomAtlas, id => id / 10 * 10 == 10010);
+            // Pieces of a finished atlas are never lost.
+            Assert.Equal(0, data.LostRandomAtlas());
+        }
+
+        [Fact]
+        public void A_lost_piece_goes_back_to_the_pool_and_only_held_pieces_are_lost()
+        {
+            GameRun.Start(GameRun.Finished());
+            UserData data = UserData.Instance;
+            data.DropPuzzle(10021);
+            Assert.DoesNotContain(10021, data.randomAtlas);
+            Assert.Equal(10021, data.LostRandomAtlas());
+            Assert.True(data.LostPuzzle(10021));
+            Assert.False(data.LostPuzzle(10021));
+            Assert.Contains(10021, data.randomAtlas);
+            Assert.Empty(SavedProfile().collectingTask[10020].collectAtlas);
+            Assert.Equal(0, data.LostRandomAtlas());
+        }
+
+        [Theory]
+        [InlineData(3, new[] { 10040, 10050, 10060 }, 27)]
+        [InlineData(2, new[] { 10010, 10020, 10030 }, 9)]
+        public void Three_finished_atlases_bring_the_next_group(int finished, int[] groupAfter, int piecesToDrop)
+        {
+            UserInfo profile = GameRun.Finished();
+            foreach (int atlas in new[] { 10010, 10020, 10030 }.Take(finished))
+            {
+                profile.collectingTask[atlas].collectAtlas.AddRange(Enumerable.Range(atlas + 1, 9));
+                profile.collectingTask[atlas].complete = true;
+                profile.collectFull.Add(atlas);
+            }
+            GameRun.Start(profile);
+            UserData.Instance.NextGroupCollectingAtlas();
+            Assert.Equal(groupAfter, Info.collectingTask.Keys.OrderBy(k => k));
+            Assert.Equal(groupAfter, SavedProfile().collectingTask.Keys.OrderBy(k => k));
+            Assert.Equal(piecesToDrop, UserData.Instance.randomAtlas.Count);
+        }
+
+        [Fact]
+        public void The_map_tax_never_takes_cash_below_0()
+        {
+            GameRun.Start(GameRun.Finished(300));
+            UserData.Instance.MapEventChangeCoin(-500);
+            Assert.Equal(0, Info.cash);
+            Assert.Equal(0, SavedProfile().cash);
+        }
+
+        [Theory]
+        [InlineData(103, true)]
+        [InlineData(104, false)]
+        [InlineData(105, false)]
+        public void While_guiding_the_table_takes_a_chip_only_at_step_103(int step, bool taken)
+        {
+            AtTable();
+            UserData.Instance.IsGuiding = true;
+            Info.guide_id = step;
+            GameRun.Tap("UIGamePlay/betPanel/btn100");
+            Assert.Equal(taken, GameRun.Find("UIGamePlay/betAmountPanel").visible);
+        }
+
+        [Fact]
+        public void While_guiding_the_table_drops_a_stand()
+        {
+            AtTable();
+            Deal("hearts10,clubs10,hearts9,clubs6,clubs2");
+            UserData.Instance.IsGuiding = true;
+            Info.guide_id = 106;
+            GameRun.Tap("UIGamePlay/btnsPanel/btnStand");
+            GameRun.Wait(4f);
+            Assert.Equal(2, CardTable.Instance.mMaster.handComp.Count());
+            Assert.Equal(900, Info.cash);
+        }
+
+        [Fact]
+        public void A_saved_profile_is_read_back_and_an_unfinished_guide_restarts()
+        {
+            UserInfo profile = GameRun.Finished(4321);
+            profile.guide_id = 110;
+            profile.dice = 7;
+            profile.first_pay = true;
+            profile.collectingTask[10020].collectAtlas.Add(10024);
+            GameRun.Start(profile);
+            Assert.Equal(0, Info.guide_id);
+            Assert.Equal(4321, Info.cash);
+            Assert.Equal(7, Info.dice);
+            Assert.True(Info.first_pay);
+            Assert.DoesNotContain(10024, UserData.Instance.randomAtlas);
+            Assert.Contains(10025, UserData.Instance.randomAtlas);
+        }
+
+        [Theory]
+        [InlineData("shopid_20001", false, RuntimePlatform.Android, 0, 0, false)]       // the store answers unpaid
+        [InlineData("shopid_20001", true, RuntimePlatform.WindowsPlayer, 0, 0, false)]  // grants only on a phone
+        [InlineData("shopid_20001", true, RuntimePlatform.Android, 5000, 0, false)]
+        [InlineData("shopid_40001", true, RuntimePlatform.Android, 10000, 5, true)]     // the first-pay bundle
+        public void A_paid_purchase_grants_its_product(string product, bool paid, RuntimePlatform platform,
+            int cashGained, int diceGained, bool firstPaid)
+        {
+            GameRun.Start(GameRun.Finished(1000));
+            GameRun.Tap("UILogin/btnLogin");
+            UnityEngine.Purchasing.UnityPurchasing.TestPurchasesPaid = paid;
+            Application.platform = platform;
+            IAPComponent.Instance.PurchaseButtonClick(product);
+            GameRun.Wait(1f);
+            Assert.Equal(1000 + cashGained, Info.cash);
+            Assert.Equal(1 + diceGained, Info.dice);
+            Assert.Equal(firstPaid, SavedProfile().first_pay);
+            Assert.Equal(cashGained > 0, GameRun.IsOpen(WindowId.UIReward));
+            Assert.False(GameRun.IsOpen(WindowId.UIWaiting));
+            Assert.False(IAPComponent.Instance.m_PurchaseInProgress);
+        }
+
+        [Theory]
+        [InlineData(true, false)]
+        [InlineData(false, true)]
+        [InlineData(true, true)]
+        public void The_mute_switches_are_kept_across_a_start(bool muteMusic, bool muteSound)
+        {
+            GameRun.Start(GameRun.Finished());
+            GameRun.Tap("UILogin/btnLogin");
+            GameRun.Tap("UIHall/userInfo/btn_menu");
+            GameRun.Tap("UIHall/userInfo/menuBtns/btn_settings");
+            if (muteMusic) GameRun.Tap("UISetting/tabMusic");
+            if (muteSound) GameRun.Tap("UISetting/tabSound");
+            GameRun.Restart();
+            Assert.Equal(muteMusic, SoundManage.Instance.MusicMute);
+            Assert.Equal(muteSound, SoundManage.Instance.SoundMute);
+            GameRun.Tap("UILogin/btnLogin");
+            GameRun.Tap("UIHall/userInfo/btn_menu");
+            GameRun.Tap("UIHall/userInfo/menuBtns/btn_settings");
+            Assert.Equal(!muteMusic, ((FairyGUI.GButton)GameRun.Find("UISetting/tabMusic")).selected);
+            Assert.Equal(!muteSound, ((FairyGUI.GButton)GameRun.Find("UISetting/tabSound")).selected);
+        }
+
+        [Theory]
+        [InlineData("tbmapnode", "{\"id\": \"1\"}")]
+        [InlineData("tbpuzzleconfig", "{\"id\": 1, \"name\": 2}")]
+        [InlineData("tbshopconfig", "{\"id\": 1, \"product_type\": \"coin\"}")]
+        [InlineData("tbguideconfig", "7")]
+        public void A_table_row_of_the_wrong_type_is_refused(string table, string badRow)
+        {
+            string Read(string name) => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Res", name + ".json"));
+            Assert.Equal(9, new Tables(name => SimpleJSON.JSON.Parse(Read(name))).TbPuzzleConfig.DataList.Count);
+            Assert.Throws<Luban.SerializationException>(() => new Tables(name => SimpleJSON.JSON.Parse(
+                name == table ? new Regex(@"\[").Replace(Read(name), "[" + badRow + ",", 1) : Read(name))));
+        }
+
+        class RecordedStep : BaseStep
+        {
+            readonly List<string> log;
+            readonly string name;
+            readonly bool? result;
+
+            public RecordedStep(List<string> log, string name, bool? result, float timeOver = -1) : base(timeOver)
+            {
+                this.log = log;
+                this.name = name;
+                this.result = result;
+            }
+
+            public override void Doing(bool preResult)
+            {
+                log.Add(name + " after " + preResult);
+                if (result.HasValue) Done(result.Value);
+            }
+        }
+
+        [Fact]
+        public void StepManager_runs_steps_in_order_and_a_silent_step_times_out_as_failed()
+        {
+            GameRun.Start();
+            var log = new List<string>();
+            var manager = new StepManager();
+            manager.steps.Add(new RecordedStep(log, "first", true));
+            manager.steps.Add(new RecordedStep(log, "silent", null, timeOver: 2f));
+            manager.steps.Add(new RecordedStep(log, "last", true));
+            Task<bool> run = manager.Start(false);
+            GameRun.Wait(1.5f);
+            Assert.Equal(new[] { "first after False", "silent after True" }, log);
+            GameRun.Wait(1.5f);
+            Assert.True(run.IsCompletedSuccessfully);
+            Assert.True(run.Result);
+            Assert.Equal(new[] { "first after False", "silent after True", "last after False" }, log);
+        }
+
+        [Theory]
+        [InlineData("{\"cash\": 5, \"userName\": \"Ann\"}", 5, "Ann")]
+        [InlineData("{\"cash\": ", 0, null)]
+        [InlineData("not json", 0, null)]
+        public void UnityDeserialize_reads_json_and_gives_a_fresh_object_on_bad_json(string json, int cash, string name)
+        {
+            UserInfo info = DataMgr.UnityDeserialize<UserInfo>(json);
+            Assert.NotNull(info);
+            Assert.Equal(cash, info.cash);
+            Assert.Equal(name, info.userName);
+            Assert.NotNull(info.collectingTask);
+        }
+
+        [Theory]
+        [InlineData("heartsQ", "Hearts", 10, false, "Q")]
+        [InlineData("spadesA", "Spades", 11, true, "A")]
+        [InlineData("clubs7", "Clubs", 7, false, "7")]
+        [InlineData("diamonds10", "Diamonds", 10, false, "10")]
+        public void CardImage_reads_value_and_rank_from_the_sprite_name(string sprite, string color, int value, bool ace, string rank)
+        {
+            GameRun.Start();
+            var image = new CardImage(DataMgr.LoadGameObject<Sprite>(sprite), color);
+            Assert.Equal(value, image.value);
+            Assert.Equal(ace, image.isAce);
+            Assert.Equal(rank, image.name);
+            Assert.Equal(Enum.Parse<CardColor>(color), image.color);
+        }
+
+        [Theory]
+        [InlineData(0.05f)]
+        [InlineData(0.1f)]
+        [InlineData(0.25f)]
+        public void LTBezier_starts_at_its_first_point_and_ends_at_its_last(float precision)
+        {
+            var a = new Vector3(0, 0, 0);
+            var d = new Vector3(4, 1, 0);
+            var curve = new LTBezier(a, new Vector3(1, 3, 0), new Vector3(3, 3, 0), d, precision);
+            Assert.True((curve.point(0) - a).magnitude < 1e-4f, "start " + curve.point(0));
+            Assert.True((curve.point(1) - d).magnitude < 1e-4f, "end " + curve.point(1));
+        }
+    }
+}
