@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using ET;
 using FairyGUI;
 using UnityEngine;
@@ -328,23 +327,6 @@ namespace Game.Tests
             Assert.True(GameRun.IsOpen(WindowId.UIMapEvent));
         }
 
-        class Step : BaseStep
-        {
-            public readonly System.Collections.Generic.List<string> log;
-            readonly string name;
-            readonly bool finish;
-            public Step(System.Collections.Generic.List<string> log, string name, bool finish, float timeOver = -1) : base(timeOver)
-            {
-                this.log = log; this.name = name; this.finish = finish;
-            }
-            public override void Doing(bool preResult)
-            {
-                log.Add(name + ":" + preResult);
-                if (finish) Done(true);
-            }
-            protected override void TimUpDoing() => log.Add(name + ":timeout");
-        }
-
         class TestGame : QFramework.Game
         {
         }
@@ -354,44 +336,13 @@ namespace Game.Tests
         {
             GameRun.Start();
 
-            // DataMgr.UnityDeserialize: a bean from JSON, a fresh one on bad JSON.
-            Assert.Equal(5, DataMgr.UnityDeserialize<UserInfo>("{\"cash\":5}").cash);
-            Assert.Equal(0, DataMgr.UnityDeserialize<UserInfo>("{cash:").cash);
-
+            // StepManager, DataMgr.UnityDeserialize, CardImage and LTBezier are tried in RuleTests.
             // D.InitLogger: the log goes to output.txt.
             string output = Path.Combine(Application.dataPath, "output.txt");
             D.InitLogger();
             D.Log("logged to the file");
             Assert.Contains("logged to the file", File.ReadAllText(output));
             File.Delete(output);
-
-            // LTBezier: a straight curve is walked at even speed from its start.
-            var bezier = new LTBezier(Vector3.zero, new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0), 0.05f);
-            Assert.Equal(3f, bezier.length, 3);
-            Assert.Equal(0f, bezier.point(0f).x, 3);
-            Assert.Equal(1.5f, bezier.point(0.5f).x, 2);
-
-            // StepManager: steps in order, each given the last result; a step past its timeout ends false.
-            var log = new System.Collections.Generic.List<string>();
-            var manager = new StepManager();
-            manager.steps.Add(new Step(log, "first", true));
-            manager.steps.Add(new Step(log, "second", false, 1f));
-            Task<bool> run = manager.Start(true);
-            Engine.Run(0.5f);
-            Assert.Equal(new[] { "first:False", "second:True" }, log);
-            Assert.False(run.IsCompleted);
-            Engine.Run(1f);
-            Assert.True(run.IsCompleted);
-            Assert.False(run.Result);
-            Assert.Equal("second:timeout", log.Last());
-
-            // CardImage: rank and colour from the sprite's name.
-            var ace = new CardImage((Sprite)Engine.LoadPlaceholder(typeof(Sprite), "heartsA"), "Hearts");
-            Assert.True(ace.isAce);
-            Assert.Equal(11, ace.value);
-            Assert.Equal(CardColor.Hearts, ace.color);
-            Assert.Equal(10, new CardImage((Sprite)Engine.LoadPlaceholder(typeof(Sprite), "spadesK"), "Spades").value);
-            Assert.Equal(7, new CardImage((Sprite)Engine.LoadPlaceholder(typeof(Sprite), "clubs7"), "Clubs").value);
 
             // QFramework GameplayKit: a game makes its mode; disposing it drops its event listeners.
             var game = new TestGame();
