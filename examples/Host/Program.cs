@@ -66,7 +66,9 @@ static class Program
             {
                 continue;
             }
-            string childPath = path + "/" + (child.parent is GList ? i.ToString() : child.name);
+            // A list item, or a child whose name its siblings share, is tapped by its index.
+            bool byIndex = com is GList || NameRepeats(com, child.name);
+            string childPath = path + "/" + (byIndex ? i.ToString() : child.name);
             string state = child switch
             {
                 GButton button => Quote(button.title) + (button.selected ? " selected" : ""),
@@ -77,6 +79,19 @@ static class Program
             Console.WriteLine($"{childPath}  {child.GetType().Name}  {state}{(child.grayed ? " grayed" : "")}");
             ShowChildren(child as GComponent, childPath);
         }
+    }
+
+    static bool NameRepeats(GComponent com, string name)
+    {
+        int count = 0;
+        for (int i = 0; i < com.numChildren; i++)
+        {
+            if (com.GetChildAt(i).name == name)
+            {
+                count++;
+            }
+        }
+        return count > 1;
     }
 
     static void ShowObject(Transform transform, string path)
