@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
 
     public delegate void TweenCallback();
 
@@ -60,6 +60,6 @@ namespace DG.Tweening
 
 namespace DG.Tweening.Plugins.Options
 {
-    // The options a Vector3 tween carries in DOTween; nothing to set here.
-    public struct VectorOptions { }
+    // The game only imports this namespace; one type keeps it in existence.
+    internal struct VectorOptions { }
 }

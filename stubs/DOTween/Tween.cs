@@ -38,10 +38,9 @@ namespace DG.Tweening
             }
         }
 
-        public void Kill(bool complete = false)
+        internal void Kill()
         {
             if (killed) return;
-            if (complete) Step(Duration);
             killed = true;
             DOTween.Remove(this);
         }

@@ -9,29 +9,26 @@ namespace ET
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class EventAttribute : Attribute
     {
-        public SceneType SceneType { get; }
+        internal SceneType SceneType { get; }
         public EventAttribute(SceneType sceneType) { SceneType = sceneType; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class ComponentOfAttribute : Attribute
     {
-        public Type Type { get; }
-        public ComponentOfAttribute(Type type = null) { Type = type; }
+        public ComponentOfAttribute(Type type = null) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class ChildOfAttribute : Attribute
     {
-        public Type Type { get; }
-        public ChildOfAttribute(Type type = null) { Type = type; }
+        public ChildOfAttribute(Type type = null) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class FriendOfAttribute : Attribute
     {
-        public Type Type { get; }
-        public FriendOfAttribute(Type type) { Type = type; }
+        public FriendOfAttribute(Type type) { }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]

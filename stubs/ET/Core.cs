@@ -8,7 +8,7 @@ namespace ET
     // Holds the process scene (SceneType.Process) that everything else hangs under.
     public class Root : Singleton<Root>
     {
-        public Scene Scene { get; } = new Scene(0, SceneType.Process, "Process");
+        public Scene Scene { get; } = new Scene(0, SceneType.Process);
 
         protected override void Dispose() => Scene.Dispose();
     }
@@ -23,7 +23,7 @@ namespace ET
 
         public long GenerateId() => ++id;
 
-        public long GenerateInstanceId() => ++instanceId;
+        internal long GenerateInstanceId() => ++instanceId;
     }
 
     // Entities here are always made fresh; nothing is pooled.

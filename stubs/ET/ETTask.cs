@@ -11,13 +11,11 @@ namespace ET
         // Receives the exceptions of tasks started with Coroutine().
         public static event Action<Exception> ExceptionHandler;
 
-        public static ETTask CompletedTask { get; } = new ETTask { done = true };
+        public static ETTask CompletedTask { get; } = new ETTask { core = { done = true } };
 
-        bool done;
-        ExceptionDispatchInfo error;
-        Action continuation;
+        readonly TaskCore core = new TaskCore();
 
-        public static ETTask Create(bool fromPool = false) => new ETTask();
+        internal static ETTask Create() => new ETTask();
 
         internal static void HandleException(Exception e) => ExceptionHandler?.Invoke(e);
 
@@ -25,38 +23,24 @@ namespace ET
 
         public ETTask GetAwaiter() => this;
 
-        public bool IsCompleted => done;
+        public bool IsCompleted => core.done;
 
-        public void GetResult() => error?.Throw();
+        public void GetResult() => core.error?.Throw();
 
-        public void OnCompleted(Action action)
-        {
-            if (done) action();
-            else continuation += action;
-        }
+        public void OnCompleted(Action action) => core.OnCompleted(action);
 
-        public void UnsafeOnCompleted(Action action) => OnCompleted(action);
+        public void UnsafeOnCompleted(Action action) => core.OnCompleted(action);
 
-        public void SetResult() => Complete(null);
+        internal void SetResult() => core.Complete(null);
 
-        public void SetException(Exception e) => Complete(ExceptionDispatchInfo.Capture(e));
-
-        void Complete(ExceptionDispatchInfo e)
-        {
-            if (done) throw new InvalidOperationException("ETTask already completed");
-            done = true;
-            error = e;
-            Action run = continuation;
-            continuation = null;
-            run?.Invoke();
-        }
+        internal void SetException(Exception e) => core.Complete(ExceptionDispatchInfo.Capture(e));
 
         // Runs the task without awaiting it; a fault goes to ExceptionHandler.
         public void Coroutine()
         {
-            OnCompleted(() =>
+            core.OnCompleted(() =>
             {
-                if (error != null) HandleException(error.SourceException);
+                if (core.error != null) HandleException(core.error.SourceException);
             });
         }
     }
@@ -64,38 +48,46 @@ namespace ET
     [AsyncMethodBuilder(typeof(ETAsyncTaskMethodBuilder<>))]
     public class ETTask<T> : ICriticalNotifyCompletion
     {
-        bool done;
+        readonly TaskCore core = new TaskCore();
         T result;
-        ExceptionDispatchInfo error;
-        Action continuation;
 
         public ETTask<T> GetAwaiter() => this;
 
-        public bool IsCompleted => done;
+        public bool IsCompleted => core.done;
 
         public T GetResult()
         {
-            error?.Throw();
+            core.error?.Throw();
             return result;
         }
 
-        public void OnCompleted(Action action)
+        public void OnCompleted(Action action) => core.OnCompleted(action);
+
+        public void UnsafeOnCompleted(Action action) => core.OnCompleted(action);
+
+        internal void SetResult(T value)
+        {
+            result = value;
+            core.Complete(null);
+        }
+
+        internal void SetException(Exception e) => core.Complete(ExceptionDispatchInfo.Capture(e));
+    }
+
+    // What ETTask and ETTask<T> share: whether it is done, its fault, and the continuations waiting for it.
+    sealed class TaskCore
+    {
+        internal bool done;
+        internal ExceptionDispatchInfo error;
+        Action continuation;
+
+        internal void OnCompleted(Action action)
         {
             if (done) action();
             else continuation += action;
         }
 
-        public void UnsafeOnCompleted(Action action) => OnCompleted(action);
-
-        public void SetResult(T value)
-        {
-            result = value;
-            Complete(null);
-        }
-
-        public void SetException(Exception e) => Complete(ExceptionDispatchInfo.Capture(e));
-
-        void Complete(ExceptionDispatchInfo e)
+        internal void Complete(ExceptionDispatchInfo e)
         {
             if (done) throw new InvalidOperationException("ETTask already completed");
             done = true;
@@ -103,14 +95,6 @@ namespace ET
             Action run = continuation;
             continuation = null;
             run?.Invoke();
-        }
-
-        public void Coroutine()
-        {
-            OnCompleted(() =>
-            {
-                if (error != null) ETTask.HandleException(error.SourceException);
-            });
         }
     }
 
@@ -168,11 +152,11 @@ namespace ET
     {
         System.Collections.Generic.List<Action> actions = new System.Collections.Generic.List<Action>();
 
-        public void Add(Action action) => actions?.Add(action);
+        internal void Add(Action action) => actions?.Add(action);
 
-        public void Remove(Action action) => actions?.Remove(action);
+        internal void Remove(Action action) => actions?.Remove(action);
 
-        public bool IsCancel() => actions == null;
+        internal bool IsCancel() => actions == null;
 
         // Runs every registered action once; later Cancel calls do nothing.
         public void Cancel()

@@ -13,11 +13,11 @@ namespace ET
         Dictionary<Type, Entity> components;
 
         public long Id { get; protected set; }
-        public long InstanceId { get; protected set; }
+        internal long InstanceId { get; set; }
         public bool IsDisposed => InstanceId == 0;
         public Entity Parent => parent;
         // The scene this entity belongs to: a scene is its own domain, anything else takes its parent's.
-        public Entity Domain { get; protected set; }
+        internal Entity Domain { get; set; }
 
         public T GetParent<T>() where T : Entity => parent as T;
 
@@ -34,21 +34,21 @@ namespace ET
             if (children != null && children.TryGetValue(id, out Entity child)) child.Dispose();
         }
 
-        public T AddComponent<T>(bool isFromPool = false) where T : Entity, IAwake, new()
+        public T AddComponent<T>() where T : Entity, IAwake, new()
         {
             T e = Attach(new T(), Id, true);
             EventSystem.Instance.Awake(e);
             return e;
         }
 
-        public T AddComponent<T, A>(A a, bool isFromPool = false) where T : Entity, IAwake<A>, new()
+        public T AddComponent<T, A>(A a) where T : Entity, IAwake<A>, new()
         {
             T e = Attach(new T(), Id, true);
             EventSystem.Instance.Awake(e, a);
             return e;
         }
 
-        public T AddComponent<T, A, B>(A a, B b, bool isFromPool = false) where T : Entity, IAwake<A, B>, new()
+        public T AddComponent<T, A, B>(A a, B b) where T : Entity, IAwake<A, B>, new()
         {
             T e = Attach(new T(), Id, true);
             EventSystem.Instance.Awake(e, a, b);
@@ -56,21 +56,21 @@ namespace ET
         }
 
         // For a component type known only at run time (a view class found by its attribute).
-        public Entity AddComponent(Type type, bool isFromPool = false)
+        public Entity AddComponent(Type type)
         {
             Entity e = Attach((Entity)Activator.CreateInstance(type), Id, true);
             EventSystem.Instance.Awake(e);
             return e;
         }
 
-        public T AddChild<T>(bool isFromPool = false) where T : Entity, IAwake, new()
+        public T AddChild<T>() where T : Entity, IAwake, new()
         {
             T e = Attach(new T(), IdGenerater.Instance.GenerateId(), false);
             EventSystem.Instance.Awake(e);
             return e;
         }
 
-        public T AddChild<T, A>(A a, bool isFromPool = false) where T : Entity, IAwake<A>, new()
+        public T AddChild<T, A>(A a) where T : Entity, IAwake<A>, new()
         {
             T e = Attach(new T(), IdGenerater.Instance.GenerateId(), false);
             EventSystem.Instance.Awake(e, a);

@@ -6,16 +6,12 @@ namespace ET
     public interface ILog
     {
         void Debug(string message);
-        void Info(string message);
-        void Warning(string message);
         void Error(string message);
     }
 
     public class UnityLogger : ILog
     {
         public void Debug(string message) => UnityEngine.Debug.Log(message);
-        public void Info(string message) => UnityEngine.Debug.Log(message);
-        public void Warning(string message) => UnityEngine.Debug.LogWarning(message);
         public void Error(string message) => UnityEngine.Debug.LogError(message);
     }
 
@@ -32,8 +28,6 @@ namespace ET
         static ILog Logger => ETLogger.Instance?.ILog ?? fallback;
 
         public static void Debug(string message) => Logger.Debug(message);
-        public static void Info(string message) => Logger.Info(message);
-        public static void Warning(string message) => Logger.Warning(message);
         public static void Error(string message) => Logger.Error(message);
         public static void Error(Exception e) => Logger.Error(e.ToString());
     }

@@ -13,25 +13,23 @@ namespace ET
     public sealed class Scene : Entity
     {
         public SceneType SceneType { get; }
-        public string Name { get; }
 
-        public Scene(long id, SceneType sceneType, string name)
+        internal Scene(long id, SceneType sceneType)
         {
             Id = id;
             InstanceId = IdGenerater.Instance.GenerateInstanceId();
             Domain = this;
             SceneType = sceneType;
-            Name = name;
         }
     }
 
     public static class EntitySceneFactory
     {
-        // A new scene, a child of parent when one is given (it stays its own domain).
-        public static Scene CreateScene(long id, SceneType sceneType, string name, Entity parent = null)
+        // A new scene, a child of parent (it stays its own domain).
+        public static Scene CreateScene(long id, SceneType sceneType, string name, Entity parent)
         {
-            Scene scene = new Scene(id, sceneType, name);
-            parent?.Attach(scene, id, false);
+            Scene scene = new Scene(id, sceneType);
+            parent.Attach(scene, id, false);
             return scene;
         }
     }

@@ -7,7 +7,6 @@ namespace ET
     public interface IAwake<A> { }
     public interface IAwake<A, B> { }
     public interface IUpdate { }
-    public interface ILateUpdate { }
     public interface IDestroy { }
     public interface ILoad { }
 

@@ -10,7 +10,7 @@ namespace ET
         const long Epoch = 1_700_000_000_000;
 
         // Milliseconds on the simulated clock.
-        public long ClientNow() => Epoch + (long)(UnityEngine.Time.time * 1000);
+        internal long ClientNow() => Epoch + (long)(UnityEngine.Time.time * 1000);
     }
 
     // One pending wait.
@@ -46,9 +46,9 @@ namespace ET
         }
 
         // Ends on the next tick.
-        public async ETTask WaitFrameAsync(ETCancellationToken cancellationToken = null)
+        public async ETTask WaitFrameAsync()
         {
-            await WaitAsync(1, cancellationToken);
+            await WaitAsync(1);
         }
 
         // Ends every wait whose time has come, earliest first.

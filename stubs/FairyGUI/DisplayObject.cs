@@ -25,20 +25,20 @@ namespace FairyGUI
             this.y = y;
         }
 
-        public virtual void Dispose() { }
+        internal virtual void Dispose() { }
     }
 
     // Shows a GameObject inside the view; disposing the wrapper destroys that GameObject.
     public class GoWrapper : DisplayObject
     {
-        public GameObject wrapTarget { get; private set; }
+        GameObject wrapTarget;
 
         public GoWrapper(GameObject go) : base("GoWrapper")
         {
             wrapTarget = go;
         }
 
-        public override void Dispose()
+        internal override void Dispose()
         {
             if (wrapTarget != null) Object.Destroy(wrapTarget);
             wrapTarget = null;

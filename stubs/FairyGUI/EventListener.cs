@@ -8,21 +8,13 @@ namespace FairyGUI
 
     public delegate void EventCallback1(EventContext context);
 
-    public class EventContext
-    {
-        public object sender { get; internal set; }
-        public object data { get; internal set; }
-    }
+    public class EventContext { }
 
     public class EventListener
     {
-        readonly object owner;
         readonly List<Delegate> callbacks = new List<Delegate>();
 
-        internal EventListener(object owner)
-        {
-            this.owner = owner;
-        }
+        internal EventListener() { }
 
         // Adding a callback already there moves it to the end instead of adding it twice.
         public void Add(EventCallback1 callback) => AddOnce(callback);
@@ -37,12 +29,10 @@ namespace FairyGUI
 
         public void Clear() => callbacks.Clear();
 
-        public void Call() => Call(null);
-
         // Runs the callbacks present when called; a callback may change the list meanwhile.
-        public void Call(object data)
+        internal void Call()
         {
-            var context = new EventContext { sender = owner, data = data };
+            var context = new EventContext();
             foreach (var cb in callbacks.ToArray())
             {
                 if (cb is EventCallback1 cb1) cb1(context);

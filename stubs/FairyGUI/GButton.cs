@@ -1,7 +1,7 @@
 // Stand-in for FairyGUI's GButton / ButtonMode (library not available here): title, icon, selected; a Check button flips selected on click.
 namespace FairyGUI
 {
-    public enum ButtonMode
+    internal enum ButtonMode
     {
         Common,
         Check,
@@ -11,7 +11,7 @@ namespace FairyGUI
     {
         string _title, _icon;
 
-        public ButtonMode mode { get; set; }
+        internal ButtonMode mode { get; set; }
         public bool selected { get; set; }
 
         // Also shown by the button's "title" text child when it has one.

@@ -19,7 +19,7 @@ namespace FairyGUI
             return child;
         }
 
-        public GObject RemoveChild(GObject child)
+        internal GObject RemoveChild(GObject child)
         {
             if (children.Remove(child)) child.parent = null;
             return child;

@@ -18,13 +18,13 @@ namespace FairyGUI
         public float height { get; set; }
         public float alpha { get; set; } = 1f;
         public float scaleY { get; set; } = 1f;
-        public GComponent parent { get; internal set; }
-        public bool isDisposed { get; private set; }
+        internal GComponent parent { get; set; }
+        internal bool isDisposed { get; private set; }
         public EventListener onClick { get; }
 
         public GObject()
         {
-            onClick = new EventListener(this);
+            onClick = new EventListener();
         }
 
         public Vector2 xy => new Vector2(x, y);
@@ -40,7 +40,7 @@ namespace FairyGUI
         // z is depth in FairyGUI; nothing here draws, so only x and y are kept.
         public void SetPosition(float x, float y, float z) => SetXY(x, y);
 
-        public void SetSize(float width, float height)
+        internal void SetSize(float width, float height)
         {
             this.width = width;
             this.height = height;

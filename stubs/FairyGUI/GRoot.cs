@@ -50,8 +50,7 @@ namespace FairyGUI
 
         // Stand-in only. A touch on the object at path: when it and all its parents are visible and touchable,
         // sets touchTarget, fires the stage's onTouchBegin, then the click: onClick of the target and of each
-        // parent in turn (the click bubbles, as in FairyGUI), a Check button flipping its selected state first,
-        // and a list's onClickItem (data = the item) when the click passes one of its items.
+        // parent in turn (the click bubbles, as in FairyGUI), a Check button flipping its selected state first.
         // Returns the target, or null when it is missing or cannot be touched.
         public GObject Tap(string path)
         {
@@ -67,10 +66,8 @@ namespace FairyGUI
             for (var o = target; o != null && o != this; o = o.parent) chain.Add(o);
             foreach (var o in chain)
             {
-                var list = o.parent as GList;
                 (o as GButton)?.Clicked();
                 o.onClick.Call();
-                list?.onClickItem.Call(o);
             }
             return target;
         }

@@ -16,7 +16,7 @@ namespace FairyGUI
 
         Stage()
         {
-            onTouchBegin = new EventListener(this);
+            onTouchBegin = new EventListener();
         }
     }
 }

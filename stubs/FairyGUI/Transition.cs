@@ -13,7 +13,7 @@ namespace FairyGUI
         float elapsed;
         PlayCompleteCallback onComplete;
 
-        public string name { get; }
+        internal string name { get; }
         public bool playing { get; private set; }
 
         internal Transition(string name, float duration)

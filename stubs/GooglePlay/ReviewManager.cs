@@ -7,9 +7,6 @@ namespace Google.Play.Review
     public enum ReviewErrorCode
     {
         NoError = 0,
-        ErrorRequestingFlow,
-        ErrorLaunchingFlow,
-        PlayStoreNotFound
     }
 
     public class PlayReviewInfo

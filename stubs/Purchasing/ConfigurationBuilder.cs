@@ -45,7 +45,7 @@ namespace UnityEngine.Purchasing
         // The stand-in store answers as Google Play, so a product takes its Google Play id when it has one.
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, storeIDs?.For(GooglePlay.Name) ?? id, type));
+            products.Add(new ProductDefinition(id, storeIDs?.For(GooglePlay.Name) ?? id));
             return this;
         }
     }

@@ -3,15 +3,11 @@ namespace UnityEngine.Purchasing.Extension
 {
     public class PurchaseFailureDescription
     {
-        public PurchaseFailureDescription(string productId, PurchaseFailureReason reason, string message)
+        internal PurchaseFailureDescription(string message)
         {
-            this.productId = productId;
-            this.reason = reason;
             this.message = message;
         }
 
-        public string productId { get; }
-        public PurchaseFailureReason reason { get; }
         public string message { get; }
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine.Purchasing
         // Test-only: when true, a purchase is paid and reaches ProcessPurchase with a Google Play shaped receipt.
         internal static bool TestPurchasesPaid;
 
-        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        public static void Initialize(IDetailedStoreListener listener, ConfigurationBuilder builder)
         {
             var products = builder.products.ConvertAll(d => new Product(d));
             var controller = new StoreController(listener, new ProductCollection(products));
@@ -23,9 +23,9 @@ namespace UnityEngine.Purchasing
 
         class StoreController : IStoreController
         {
-            readonly IStoreListener listener;
+            readonly IDetailedStoreListener listener;
 
-            public StoreController(IStoreListener listener, ProductCollection products)
+            public StoreController(IDetailedStoreListener listener, ProductCollection products)
             {
                 this.listener = listener;
                 this.products = products;
@@ -42,11 +42,8 @@ namespace UnityEngine.Purchasing
                         Pay(product);
                         listener.ProcessPurchase(new PurchaseEventArgs(product));
                     }
-                    else if (listener is IDetailedStoreListener detailed)
-                        detailed.OnPurchaseFailed(product, new Extension.PurchaseFailureDescription(
-                            product.definition.id, PurchaseFailureReason.PaymentDeclined, "Payment declined: no billing here"));
                     else
-                        listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                        listener.OnPurchaseFailed(product, new Extension.PurchaseFailureDescription("Payment declined: no billing here"));
                 });
             }
 

@@ -14,12 +14,6 @@ namespace QFramework
             handlers[typeof(T)] = Delegate.Combine(existing, onEvent);
         }
 
-        public void UnRegister<T>(Action<T> onEvent)
-        {
-            if (handlers.TryGetValue(typeof(T), out var existing))
-                handlers[typeof(T)] = Delegate.Remove(existing, onEvent);
-        }
-
         public void Send<T>(T e)
         {
             if (handlers.TryGetValue(typeof(T), out var existing))

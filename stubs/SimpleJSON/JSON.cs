@@ -35,17 +35,16 @@ namespace SimpleJSON
             }
         }
 
-        public string Value => token is JValue v && v.Value != null ? System.Convert.ToString(v.Value, CultureInfo.InvariantCulture) : "";
+        internal string Value => token is JValue v && v.Value != null ? System.Convert.ToString(v.Value, CultureInfo.InvariantCulture) : "";
 
         double AsDouble => IsNumber ? token.Value<double>()
             : double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : 0;
 
         public int AsInt => (int)AsDouble;
-        public float AsFloat => (float)AsDouble;
 
         public static implicit operator string(JSONNode d) => d?.Value;
         public static implicit operator int(JSONNode d) => d == null ? 0 : d.AsInt;
-        public static implicit operator float(JSONNode d) => d == null ? 0 : d.AsFloat;
+        public static implicit operator float(JSONNode d) => d == null ? 0 : (float)d.AsDouble;
 
         public override string ToString() => token?.ToString(Newtonsoft.Json.Formatting.None) ?? "";
     }

@@ -9,7 +9,8 @@ using UnityEngine;
 
 namespace Cysharp.Threading.Tasks
 {
-    public enum PlayerLoopTiming { Initialization, EarlyUpdate, FixedUpdate, PreUpdate, Update, PreLateUpdate, PostLateUpdate }
+    // The game only names this type in a using alias.
+    public enum PlayerLoopTiming { }
 
     [AsyncMethodBuilder(typeof(AsyncUniTaskMethodBuilder))]
     public readonly struct UniTask
@@ -23,11 +24,10 @@ namespace Cysharp.Threading.Tasks
         public Awaiter GetAwaiter() => new Awaiter(AsTask());
 
         // Completes on the first frame at which the simulated clock has moved on by the delay.
-        public static UniTask Delay(int millisecondsDelay, bool ignoreTimeScale = false,
-            PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
+        public static UniTask Delay(int millisecondsDelay)
         {
             var source = new TaskCompletionSource<bool>();
-            Delays.Add(Time.time + millisecondsDelay / 1000f, source, cancellationToken);
+            Delays.Add(Time.time + millisecondsDelay / 1000f, source);
             return new UniTask(source.Task);
         }
 
@@ -49,8 +49,8 @@ namespace Cysharp.Threading.Tasks
         // Pending delays, finished from Engine.OnFrame; dropped on Engine.Reset.
         static class Delays
         {
-            static readonly List<(float due, TaskCompletionSource<bool> source, CancellationToken token)> pending =
-                new List<(float, TaskCompletionSource<bool>, CancellationToken)>();
+            static readonly List<(float due, TaskCompletionSource<bool> source)> pending =
+                new List<(float, TaskCompletionSource<bool>)>();
 
             static Delays()
             {
@@ -58,18 +58,13 @@ namespace Cysharp.Threading.Tasks
                 Engine.OnReset += pending.Clear;
             }
 
-            internal static void Add(float due, TaskCompletionSource<bool> source, CancellationToken token) => pending.Add((due, source, token));
+            internal static void Add(float due, TaskCompletionSource<bool> source) => pending.Add((due, source));
 
             static void Update()
             {
                 foreach (var item in pending.ToArray())
                 {
-                    if (item.token.IsCancellationRequested)
-                    {
-                        pending.Remove(item);
-                        item.source.TrySetCanceled(item.token);
-                    }
-                    else if (Time.time >= item.due - 0.0001f)
+                    if (Time.time >= item.due - 0.0001f)
                     {
                         pending.Remove(item);
                         item.source.TrySetResult(true);
@@ -105,10 +100,10 @@ namespace Cysharp.Threading.Tasks
     public static class UniTaskExtensions
     {
         // As a Unity coroutine would, an exception from the task is logged.
-        public static IEnumerator ToCoroutine(this UniTask task, Action<Exception> exceptionHandler = null)
+        public static IEnumerator ToCoroutine(this UniTask task)
         {
             var t = task.AsTask();
-            t.ContinueWith(done => (exceptionHandler ?? Debug.LogException)(done.Exception.InnerException),
+            t.ContinueWith(done => Debug.LogException(done.Exception.InnerException),
                 CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
             return Wait(t);
         }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Component / Behaviour / MonoBehaviour (engine not available here): owner GameObject, lookups, enabled.
-using System;
 
 namespace UnityEngine
 {
@@ -17,8 +16,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => go.GetComponent<T>();
 
-        public Component GetComponent(Type type) => go.GetComponent(type);
-
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 
         internal virtual Component CloneFor(GameObject owner)
@@ -34,9 +31,9 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
+        internal bool enabled { get; set; } = true;
 
-        public bool isActiveAndEnabled => enabled && go.activeInHierarchy;
+        internal bool isActiveAndEnabled => enabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

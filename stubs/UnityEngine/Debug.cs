@@ -3,23 +3,21 @@ using System;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Log, Exception }
 
     public static class Debug
     {
         public static void Log(object message) => Write(message, LogType.Log);
 
-        public static void LogWarning(object message) => Write(message, LogType.Warning);
-
         public static void LogError(object message) => Write(message, LogType.Error);
 
-        public static void LogException(Exception exception) => Write(exception, LogType.Exception);
+        internal static void LogException(Exception exception) => Write(exception, LogType.Exception);
 
         static void Write(object message, LogType type)
         {
             var text = message?.ToString() ?? "Null";
             if (type == LogType.Log) Console.WriteLine(text);
-            else Console.Error.WriteLine((type == LogType.Warning ? "Warning: " : "Error: ") + text);
+            else Console.Error.WriteLine("Error: " + text);
             Application.RaiseLog(text, type == LogType.Exception ? text : Environment.StackTrace, type);
         }
     }

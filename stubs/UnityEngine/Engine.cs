@@ -25,7 +25,6 @@ namespace UnityEngine
             placeholders.Clear();
             Time.time = 0;
             Time.deltaTime = 0;
-            Time.frameCount = 0;
             context = new MainThreadContext();
             SynchronizationContext.SetSynchronizationContext(context);
             PlayerPrefs.Drop();
@@ -36,7 +35,6 @@ namespace UnityEngine
         {
             Time.time += dt;
             Time.deltaTime = dt;
-            Time.frameCount++;
             if (context == null)
             {
                 context = new MainThreadContext();

@@ -1,13 +1,8 @@
-// Stand-in for Unity's UnityEngine.Input (engine not available here): no pointer; a test may press a button.
-using System.Collections.Generic;
-
+// Stand-in for Unity's UnityEngine.Input (engine not available here): there is no pointer, so no button is ever pressed.
 namespace UnityEngine
 {
     public static class Input
     {
-        // Buttons a test marks as pressed down this frame.
-        internal static readonly HashSet<int> mouseButtonsDown = new HashSet<int>();
-
-        public static bool GetMouseButtonDown(int button) => mouseButtonsDown.Contains(button);
+        public static bool GetMouseButtonDown(int button) => false;
     }
 }

@@ -32,15 +32,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            var clone = Instantiate(original);
-            var go = clone as GameObject ?? (clone as Component)?.gameObject;
-            go?.transform.SetParent(parent, false);
-            return clone;
-        }
-
-        public static Object Instantiate(Object original)
+        internal static Object Instantiate(Object original)
         {
             if (original is GameObject go)
                 return go.CloneTree(null, true);
@@ -61,8 +53,6 @@ namespace UnityEngine
             else if (obj is Component c) c.gameObject.RemoveComponent(c);
             else obj.destroyed = true;
         }
-
-        public static void Destroy(Object obj, float t) => Destroy(obj);
 
         public static void DestroyImmediate(Object obj) => Destroy(obj);
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.PlayerLoop namespace (engine not available here): one of its phase markers, so the namespace exists.
 namespace UnityEngine.PlayerLoop
 {
-    public struct Initialization { }
+    internal struct Initialization { }
 }

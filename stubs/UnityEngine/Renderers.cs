@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Renderer / SpriteRenderer / Animator / ParticleSystem (engine not available here): state holders, nothing is drawn.
+// Stand-in for Unity's UnityEngine.Renderer / SpriteRenderer / Animator / ParticleSystem (engine not available here): nothing is drawn or animated.
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -18,10 +18,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        // The name of the state last played.
-        public string playing { get; private set; }
-
-        public void Play(string stateName) => playing = stateName;
+        public void Play(string stateName) { }
     }
 
     public class ParticleSystem : Component { }

@@ -13,13 +13,13 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         // World position, ignoring rotation: parent's position plus the scaled local offset.
-        public Vector3 position
+        Vector3 position
         {
             get => parentTransform is null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition);
             set => localPosition = parentTransform is null ? value : Vector3.Divide(value - parentTransform.position, parentTransform.lossyScale);
         }
 
-        public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Transform parent
         {

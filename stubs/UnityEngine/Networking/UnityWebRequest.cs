@@ -13,9 +13,9 @@ namespace UnityEngine
 
     public class AsyncOperation
     {
-        public bool isDone { get; internal set; }
+        internal bool isDone { get; set; }
 
-        public event Action<AsyncOperation> completed;
+        internal event Action<AsyncOperation> completed;
 
         internal void Finish()
         {
@@ -35,12 +35,12 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
+        internal UnityWebRequest webRequest { get; set; }
     }
 
     public class UnityWebRequest
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { InProgress, ConnectionError, ProtocolError }
 
         public string url { get; set; }
         public Result result { get; private set; } = Result.InProgress;
