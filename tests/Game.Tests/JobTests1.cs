@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using ET;
 using FairyGUI;
@@ -10,62 +9,26 @@ namespace Game.Tests
     /// <summary>Jobs 1 to 13: start, login, profile, tutorial and the card table with the dice and map.</summary>
     public class JobTests1
     {
-        static UserInfo Info => UserData.Instance.userInfo;
         static Hand PlayerHand => CardTable.Instance.mPlayer.handComp;
         static Hand DealerHand => CardTable.Instance.mMaster.handComp;
-        static bool Visible(string path) => GameRun.Find(path)?.visible == true;
-        static string Text(string path) => GameRun.Find(path).asTextField.text;
-
-        /// <summary>Logs in and taps Start Game with a finished tutorial; the bet panel is up.</summary>
-        static void EnterTable(UserInfo profile)
-        {
-            GameRun.Start(profile);
-            GameRun.Tap("UILogin/btnLogin");
-            GameRun.Tap("UIHall/bottom/btnHome");
-            GameRun.Wait(2f);
-        }
-
-        /// <summary>Puts cards of these ranks on top of the shoe, in this order; the rest follow as they were.</summary>
-        static void OrderShoe(params string[] ranks)
-        {
-            CardComponent shoe = DeckComponent.Instance.cardComp;
-            List<Card> rest = shoe.mCardsQueue.ToList();
-            var top = new List<Card>();
-            foreach (string rank in ranks)
-            {
-                Card card = rest.First(c => c.name == rank);
-                rest.Remove(card);
-                top.Add(card);
-            }
-            shoe.mCardsQueue = new Queue<Card>(top.Concat(rest));
-        }
-
-        /// <summary>Bets one 100 chip and deals from a shoe ordered player, dealer, player, dealer, then the draws.</summary>
-        static void BetAndDeal(params string[] ranks)
-        {
-            OrderShoe(ranks);
-            GameRun.Tap("UIGamePlay/betPanel/btn100");
-            GameRun.Tap("UIGamePlay/betAmountPanel/btn_deal");
-            GameRun.Wait(5f);
-        }
 
         static string[] Ranks(Hand hand) => hand.Cards.Select(c => c.name).ToArray();
 
         /// <summary>Taps the guide's backdrop until its step closes (a tap while it types prints on).</summary>
         static void TapGuideBackdrop()
         {
-            int step = Info.guide_id;
-            for (int i = 0; i < 20 && Info.guide_id == step; i++)
+            int step = GameRun.Info.guide_id;
+            for (int i = 0; i < 20 && GameRun.Info.guide_id == step; i++)
             {
                 GameRun.Tap("UIGuide/bg");
             }
-            Assert.Equal(step + 1, Info.guide_id);
+            Assert.Equal(step + 1, GameRun.Info.guide_id);
         }
 
         static void AssertGuide(int step)
         {
             GameRun.Wait(0.1f);
-            Assert.Equal(step, Info.guide_id);
+            Assert.Equal(step, GameRun.Info.guide_id);
             Assert.True(GameRun.IsOpen(WindowId.UIGuide), "guide " + step + " is not shown");
         }
 
@@ -85,7 +48,7 @@ namespace Game.Tests
             Assert.Same(IAPComponent.Instance, scene.GetComponent<IAPComponent>());
             Assert.Same(AppRatingComponent.Instance, scene.GetComponent<AppRatingComponent>());
             Assert.True(GameRun.IsOpen(WindowId.UILogin));
-            Assert.True(Visible("UILogin/btnLogin"));
+            Assert.True(GameRun.Visible("UILogin/btnLogin"));
         }
 
         [Fact]
@@ -101,12 +64,12 @@ namespace Game.Tests
 
             Assert.False(GameRun.IsOpen(WindowId.UILogin));
             Assert.True(GameRun.IsOpen(WindowId.UIHall));
-            Assert.Equal("1,234", Text("UIHall/userInfo/cashNum"));
-            Assert.Equal("1", Text("UIHall/userInfo/diceNum"));
-            Assert.Equal("Ann", Text("UIHall/userInfo/userName"));
+            Assert.Equal("1,234", GameRun.Text("UIHall/userInfo/cashNum"));
+            Assert.Equal("1", GameRun.Text("UIHall/userInfo/diceNum"));
+            Assert.Equal("Ann", GameRun.Text("UIHall/userInfo/userName"));
             Assert.Equal("Start Game", ((GButton)GameRun.Find("UIHall/bottom/btnHome")).title);
-            Assert.True(Visible("UIHall/bottom/btnShop") && Visible("UIHall/bottom/btnCollect"));
-            Assert.True(Visible("UIHall/btnFirstPay"));
+            Assert.True(GameRun.Visible("UIHall/bottom/btnShop") && GameRun.Visible("UIHall/bottom/btnCollect"));
+            Assert.True(GameRun.Visible("UIHall/btnFirstPay"));
             Assert.Contains(Engine.SceneRoots, go => go.name.StartsWith("Spine10010"));
         }
 
@@ -114,18 +77,18 @@ namespace Game.Tests
         public void A_new_profile_is_saved_and_a_change_is_read_back_on_the_next_start()
         {
             GameRun.Start();
-            Assert.Equal(2000, Info.cash);
-            Assert.Equal(1, Info.dice);
-            Assert.Equal(new[] { 10010, 10020, 10030 }, Info.collectingTask.Keys.ToArray());
+            Assert.Equal(2000, GameRun.Info.cash);
+            Assert.Equal(1, GameRun.Info.dice);
+            Assert.Equal(new[] { 10010, 10020, 10030 }, GameRun.Info.collectingTask.Keys.ToArray());
             Assert.Contains("\"cash\":2000", PlayerPrefs.GetString(UserData.PlayerPrefsName));
 
             UserData.Instance.MapEventChangeCoin(-300);
             Assert.Contains("\"cash\":1700", PlayerPrefs.GetString(UserData.PlayerPrefsName));
             GameRun.Restart();
 
-            Assert.Equal(1700, Info.cash);
-            Assert.Equal(1, Info.dice);
-            Assert.Equal(3, Info.collectingTask.Count);
+            Assert.Equal(1700, GameRun.Info.cash);
+            Assert.Equal(1, GameRun.Info.dice);
+            Assert.Equal(3, GameRun.Info.collectingTask.Count);
         }
 
         [Fact]
@@ -136,7 +99,7 @@ namespace Game.Tests
             AssertGuide(101);
             GameRun.Tap("UIHall/bottom/btnHome");
             AssertGuide(102);
-            OrderShoe("2", "10", "3", "7", "4", "5");
+            GameRun.OrderShoe("2", "10", "3", "7", "4", "5");
             TapGuideBackdrop();
             AssertGuide(103);
             GameRun.Tap("UIGamePlay/betPanel/btn100");
@@ -170,7 +133,7 @@ namespace Game.Tests
             AssertGuide(112);
             Assert.True(GameRun.IsOpen(WindowId.UIHall));
             Assert.False(GameRun.IsOpen(WindowId.UIGamePlay));
-            Assert.Contains(10010, Info.collectFull);
+            Assert.Contains(10010, GameRun.Info.collectFull);
             GameRun.Tap("UIHall/bottom/btnCollect");
             AssertGuide(113);
             GameRun.Tap("UICollect/list/list/0");
@@ -180,12 +143,12 @@ namespace Game.Tests
             Assert.True(GameRun.IsOpen(WindowId.UIHall));
             TapGuideBackdrop();
 
-            Assert.Equal(116, Info.guide_id);
+            Assert.Equal(116, GameRun.Info.guide_id);
             Assert.False(UserData.Instance.IsGuiding);
             Assert.Contains("\"guide_id\":116", PlayerPrefs.GetString(UserData.PlayerPrefsName));
             GameRun.Restart();
-            Assert.Equal(116, Info.guide_id);
-            Assert.Equal(10010, Info.hall_atlas_id);
+            Assert.Equal(116, GameRun.Info.guide_id);
+            Assert.Equal(10010, GameRun.Info.hall_atlas_id);
         }
 
         [Fact]
@@ -199,29 +162,31 @@ namespace Game.Tests
             Assert.False(GameRun.IsOpen(WindowId.UIHall));
             Assert.NotNull(CardTable.Instance.mPlayer);
             Assert.Equal(53, DeckComponent.Instance.cardComp.mCardsQueue.Count);
-            Assert.False(Visible("UIGamePlay/betPanel"));
+            Assert.False(GameRun.Visible("UIGamePlay/betPanel"));
             GameRun.Wait(1.6f);
-            Assert.True(Visible("UIGamePlay/betPanel"));
-            Assert.Equal("2,000", Text("UIGamePlay/cashPanel/txtMyCash"));
+            Assert.True(GameRun.Visible("UIGamePlay/betPanel"));
+            Assert.Equal("2,000", GameRun.Text("UIGamePlay/cashPanel/txtMyCash"));
         }
 
         [Fact]
         public void Chips_sum_clear_empties_and_deal_charges_and_deals_player_dealer_player_dealer()
         {
-            EnterTable(GameRun.Finished());
+            GameRun.EnterTable(GameRun.Finished());
             GameRun.Tap("UIGamePlay/betPanel/btn500");
             GameRun.Tap("UIGamePlay/betPanel/btn25");
-            Assert.Equal("$525", Text("UIGamePlay/betAmountPanel/txtBetTotalAmount"));
+            Assert.Equal("$525", GameRun.Text("UIGamePlay/betAmountPanel/txtBetTotalAmount"));
             GameRun.Tap("UIGamePlay/betAmountPanel/btn_clear");
-            Assert.False(Visible("UIGamePlay/betAmountPanel"));
+            Assert.False(GameRun.Visible("UIGamePlay/betAmountPanel"));
 
-            BetAndDeal("2", "3", "4", "5");
+            GameRun.BetAndDeal("2", "3", "4", "5");
 
-            Assert.Equal(1900, Info.cash);
+            Assert.Equal(1900, GameRun.Info.cash);
             Assert.Equal(new[] { "2", "4" }, Ranks(PlayerHand));
             Assert.Equal(new[] { "3", "5" }, Ranks(DealerHand));
             Assert.Equal(100, PlayerHand.BitChip);
-            Assert.True(Visible("UIGamePlay/btnsPanel"));
+            Assert.True(GameRun.Visible("UIGamePlay/txtMyBetCash"));
+            Assert.Equal("$100", GameRun.Text("UIGamePlay/txtMyBetCash"));
+            Assert.True(GameRun.Visible("UIGamePlay/btnsPanel"));
         }
 
         [Theory]
@@ -231,13 +196,13 @@ namespace Game.Tests
         {
             UserInfo profile = GameRun.Finished(50);
             profile.first_pay = firstPaid;
-            EnterTable(profile);
+            GameRun.EnterTable(profile);
 
             GameRun.Tap("UIGamePlay/betPanel/btn100");
             GameRun.Wait(1f);
 
             Assert.True(GameRun.IsOpen(opened));
-            Assert.Equal(50, Info.cash);
+            Assert.Equal(50, GameRun.Info.cash);
             Assert.Equal(!firstPaid, GameRun.IsOpen(WindowId.UIGamePlay));
         }
 
@@ -246,81 +211,81 @@ namespace Game.Tests
         [InlineData("btnCancel", 1900, 0)]
         public void A_dealer_ace_offers_insurance_of_half_the_bet(string button, int cash, int insured)
         {
-            EnterTable(GameRun.Finished());
-            BetAndDeal("10", "A", "9", "7");
-            Assert.True(Visible("UIGamePlay/insuredPanel"));
-            Assert.Equal("INSURE BET $50", Text("UIGamePlay/insuredPanel/txtTip"));
+            GameRun.EnterTable(GameRun.Finished());
+            GameRun.BetAndDeal("10", "A", "9", "7");
+            Assert.True(GameRun.Visible("UIGamePlay/insuredPanel"));
+            Assert.Equal("INSURE BET $50", GameRun.Text("UIGamePlay/insuredPanel/txtTip"));
 
             GameRun.Tap("UIGamePlay/insuredPanel/" + button);
             GameRun.Wait(1.5f);
 
-            Assert.Equal(cash, Info.cash);
+            Assert.Equal(cash, GameRun.Info.cash);
             Assert.Equal(insured, PlayerHand.BitInsureChip);
-            Assert.True(Visible("UIGamePlay/btnsPanel"));
+            Assert.True(GameRun.Visible("UIGamePlay/btnsPanel"));
         }
 
         [Fact]
         public void Hit_draws_a_card_and_a_bust_ends_the_hand()
         {
-            EnterTable(GameRun.Finished());
-            BetAndDeal("10", "10", "6", "7", "2", "K");
+            GameRun.EnterTable(GameRun.Finished());
+            GameRun.BetAndDeal("10", "10", "6", "7", "2", "K");
 
             GameRun.Tap("UIGamePlay/btnsPanel/btnHit");
             GameRun.Wait(1f);
             Assert.Equal(new[] { "10", "6", "2" }, Ranks(PlayerHand));
-            Assert.True(Visible("UIGamePlay/btnsPanel"));
+            Assert.True(GameRun.Visible("UIGamePlay/btnsPanel"));
 
             GameRun.Tap("UIGamePlay/btnsPanel/btnHit");
             GameRun.Wait(1f);
             Assert.Equal(28, PlayerHand.TotalValue());
             Assert.Equal(2, DealerHand.Cards.Count);
             GameRun.Wait(5f);
-            Assert.Equal(1900, Info.cash);
-            Assert.True(Visible("UIGamePlay/betPanel"));
+            Assert.Equal(1900, GameRun.Info.cash);
+            Assert.True(GameRun.Visible("UIGamePlay/betPanel"));
             Assert.Empty(PlayerHand.Cards);
         }
 
         [Fact]
         public void Stand_lets_the_dealer_draw_to_17_and_a_win_pays_one_to_one()
         {
-            EnterTable(GameRun.Finished());
-            BetAndDeal("10", "10", "9", "5", "2");
+            GameRun.EnterTable(GameRun.Finished());
+            GameRun.BetAndDeal("10", "10", "9", "5", "2");
 
             GameRun.Tap("UIGamePlay/btnsPanel/btnStand");
             GameRun.Wait(3.5f);
 
             Assert.Equal(new[] { "10", "5", "2" }, Ranks(DealerHand));
-            Assert.Equal(2100, Info.cash);
-            Assert.Equal("2,100", Text("UIGamePlay/cashPanel/txtMyCash"));
-            Assert.Equal(20, Info.dice_prog);
+            Assert.Equal(2100, GameRun.Info.cash);
+            Assert.Equal("2,100", GameRun.Text("UIGamePlay/cashPanel/txtMyCash"));
+            Assert.Equal(20, GameRun.Info.dice_prog);
             GameRun.Wait(2f);
-            Assert.True(Visible("UIGamePlay/betPanel"));
+            Assert.True(GameRun.Visible("UIGamePlay/betPanel"));
             Assert.Empty(DealerHand.Cards);
         }
 
         [Fact]
         public void Double_charges_the_bet_again_draws_one_card_then_the_dealer_plays()
         {
-            EnterTable(GameRun.Finished());
-            BetAndDeal("5", "10", "6", "7", "9");
+            GameRun.EnterTable(GameRun.Finished());
+            GameRun.BetAndDeal("5", "10", "6", "7", "9");
 
             GameRun.Tap("UIGamePlay/btnsPanel/btnDouble");
-            Assert.Equal(1800, Info.cash);
+            Assert.Equal(1800, GameRun.Info.cash);
             GameRun.Wait(1.5f);
             Assert.Equal(new[] { "5", "6", "9" }, Ranks(PlayerHand));
             Assert.Equal(200, PlayerHand.BitChip);
             GameRun.Wait(3f);
-            Assert.Equal(2200, Info.cash);
+            Assert.Equal(2200, GameRun.Info.cash);
         }
 
         [Fact]
         public void Split_plays_a_second_hand_with_the_same_bet()
         {
-            EnterTable(GameRun.Finished());
-            BetAndDeal("8", "10", "8", "7", "10", "J");
+            GameRun.EnterTable(GameRun.Finished());
+            GameRun.BetAndDeal("8", "10", "8", "7", "10", "J");
 
             GameRun.Tap("UIGamePlay/btnsPanel/btnSplit");
-            Assert.Equal(1800, Info.cash);
+            Assert.Equal(1800, GameRun.Info.cash);
             GameRun.Wait(3.5f);
             Hand split = CardTable.Instance.mPlayer.splitComp;
             Assert.Equal(new[] { "8", "10" }, Ranks(split));
@@ -331,22 +296,22 @@ namespace Game.Tests
             Assert.False(split.IsHitting);
             GameRun.Tap("UIGamePlay/btnsPanel/btnStand");
             GameRun.Wait(5f);
-            Assert.Equal(2200, Info.cash);
+            Assert.Equal(2200, GameRun.Info.cash);
         }
 
         [Fact]
         public void Surrender_gives_up_the_bet_and_ends_the_round()
         {
-            EnterTable(GameRun.Finished());
-            BetAndDeal("10", "10", "6", "7");
+            GameRun.EnterTable(GameRun.Finished());
+            GameRun.BetAndDeal("10", "10", "6", "7");
 
             EventSystem.Instance.Publish(UserData.Instance.DomainScene(),
                 new ET.UIEvent.PlayerActionSend { playerAction = EPlayerAction.Surrender });
             Assert.Equal(0, PlayerHand.BitChip);
             GameRun.Wait(2.5f);
 
-            Assert.Equal(1900, Info.cash);
-            Assert.True(Visible("UIGamePlay/betPanel"));
+            Assert.Equal(1900, GameRun.Info.cash);
+            Assert.True(GameRun.Visible("UIGamePlay/betPanel"));
             Assert.Empty(PlayerHand.Cards);
             Assert.True(CardTable.Instance.IsEndSettlement);
         }
@@ -357,16 +322,16 @@ namespace Game.Tests
             UserInfo profile = GameRun.Finished();
             profile.dice = 0;
             profile.dice_prog = 90;
-            EnterTable(profile);
+            GameRun.EnterTable(profile);
 
             UserData.Instance.AddDiceProgress(130);
             GameRun.Wait(3f);
-            Assert.Equal(2, Info.dice);
-            Assert.Equal(20, Info.dice_prog);
+            Assert.Equal(2, GameRun.Info.dice);
+            Assert.Equal(20, GameRun.Info.dice_prog);
             Assert.Equal("2", ((GButton)GameRun.Find("UIGamePlay/btnDice")).title);
 
             GameRun.Tap("UIGamePlay/btnDice");
-            Assert.Equal(1, Info.dice);
+            Assert.Equal(1, GameRun.Info.dice);
             var gamePlay = GameRun.Window<UIGamePlay>(WindowId.UIGamePlay);
             GameRun.Wait(2f);
             for (int frame = 0; frame < 300 && gamePlay.mMapBigComponent.IsMoving; frame++)

@@ -11,24 +11,6 @@ namespace Game.Tests
     /// <summary>Jobs 14 to 27: map events, collect, shop and purchases, menus, leaving the table, sound, rating, library pieces.</summary>
     public class JobTests2
     {
-        static UserInfo Info => UserData.Instance.userInfo;
-        static bool Visible(string path) => GameRun.Find(path)?.visible == true;
-        static string Text(string path) => GameRun.Find(path).asTextField.text;
-        static UserInfo Saved => Newtonsoft.Json.JsonConvert.DeserializeObject<UserInfo>(PlayerPrefs.GetString(UserData.PlayerPrefsName, ""));
-
-        static void EnterHall(UserInfo profile)
-        {
-            GameRun.Start(profile);
-            GameRun.Tap("UILogin/btnLogin");
-        }
-
-        static void EnterTable(UserInfo profile)
-        {
-            EnterHall(profile);
-            GameRun.Tap("UIHall/bottom/btnHome");
-            GameRun.Wait(2f);
-        }
-
         /// <summary>Moves both maps from node 1 as a roll of this sum does, then lets the event play for 2 s.</summary>
         static void MoveMapsAndPlayEvent(int step)
         {
@@ -55,15 +37,15 @@ namespace Game.Tests
         [InlineData(4, 100, "UIMapCoin/bg", 0)]             // node 5 taxes 300: cash stops at 0
         public void A_coin_node_shows_the_event_then_collects_a_gain_or_pays_a_tax(int step, int cash, string tap, int after)
         {
-            EnterTable(GameRun.Finished(cash));
+            GameRun.EnterTable(GameRun.Finished(cash));
             MoveMapsAndPlayEvent(step);
 
             Assert.True(GameRun.IsOpen(WindowId.UIMapCoin));
-            Assert.Equal(string.Format("{0:N0}", cash), Text("UIMapCoin/scorePanel/txtNum"));
+            Assert.Equal(string.Format("{0:N0}", cash), GameRun.Text("UIMapCoin/scorePanel/txtNum"));
             GameRun.Tap(tap);
             Assert.False(GameRun.IsOpen(WindowId.UIMapCoin));
-            Assert.Equal(after, Info.cash);
-            Assert.Equal(after, Saved.cash);
+            Assert.Equal(after, GameRun.Info.cash);
+            Assert.Equal(after, GameRun.SavedProfile.cash);
         }
 
         [Fact]
@@ -73,20 +55,21 @@ namespace Game.Tests
             AddAtlas(profile, 10010, 9);
             AddAtlas(profile, 10020, 9);
             AddAtlas(profile, 10030, 8);
-            EnterTable(profile);
-            Assert.Equal("26/27", Text("UIGamePlay/topHeaderPanel/txtDebris"));
+            GameRun.EnterTable(profile);
+            Assert.Equal("26/27", GameRun.Text("UIGamePlay/topHeaderPanel/txtDebris"));
 
             MoveMapsAndPlayEvent(3);  // node 4 gives a piece: only 10039 is left to drop
 
             Assert.True(GameRun.IsOpen(WindowId.UIMapAtlas));
             Assert.Equal("COLLECT", GameRun.Find("UIMapAtlas/btnMid").asButton.title);
             Assert.All(Enumerable.Range(0, 9), i => Assert.Equal(10031 + i, (int)GameRun.Find("UIMapAtlas/list/" + i).data));
-            Assert.Contains(10030, Info.collectFull);
+            Assert.Contains(10030, GameRun.Info.collectFull);
             GameRun.Tap("UIMapAtlas/btnMid");
 
             Assert.False(GameRun.IsOpen(WindowId.UIMapAtlas));
-            Assert.Equal(new[] { 10040, 10050, 10060 }, Saved.collectingTask.Keys.ToArray());
-            Assert.Equal("0/27", Text("UIGamePlay/topHeaderPanel/txtDebris"));
+            Assert.Equal(new[] { 10040, 10050, 10060 }, GameRun.SavedProfile.collectingTask.Keys.ToArray());
+            Assert.Equal(27, UserData.Instance.randomAtlas.Count);
+            Assert.Equal("0/27", GameRun.Text("UIGamePlay/topHeaderPanel/txtDebris"));
         }
 
         [Fact]
@@ -94,14 +77,14 @@ namespace Game.Tests
         {
             var profile = GameRun.Finished();
             AddAtlas(profile, 10020, 1);
-            EnterTable(profile);
+            GameRun.EnterTable(profile);
 
             MoveMapsAndPlayEvent(8);  // node 9 takes a piece
 
             Assert.Equal("RETURN", GameRun.Find("UIMapAtlas/btnMid").asButton.title);
-            Assert.Empty(Saved.collectingTask[10020].collectAtlas);
+            Assert.Empty(GameRun.SavedProfile.collectingTask[10020].collectAtlas);
             GameRun.Tap("UIMapAtlas/btnMid");
-            Assert.Equal("0/27", Text("UIGamePlay/topHeaderPanel/txtDebris"));
+            Assert.Equal("0/27", GameRun.Text("UIGamePlay/topHeaderPanel/txtDebris"));
         }
 
         [Fact]
@@ -109,7 +92,7 @@ namespace Game.Tests
         {
             var profile = GameRun.Finished();
             AddAtlas(profile, 10020, 9);
-            EnterHall(profile);
+            GameRun.EnterHall(profile);
 
             GameRun.Tap("UIHall/bottom/btnCollect");
             Assert.True(GameRun.IsOpen(WindowId.UICollect));
@@ -123,53 +106,55 @@ namespace Game.Tests
             GameRun.Tap("UIViewImage/btnYes");
 
             Assert.False(GameRun.IsOpen(WindowId.UIViewImage));
-            Assert.Equal(10020, Saved.hall_atlas_id);
+            Assert.Equal(10020, GameRun.SavedProfile.hall_atlas_id);
         }
 
         [Fact]
         public void Shop_tabs_buy_dice_with_coins_and_a_coin_pack_goes_to_the_store_unpaid()
         {
-            EnterHall(GameRun.Finished());
+            GameRun.EnterHall(GameRun.Finished());
 
             GameRun.Tap("UIHall/userInfo/btn_adddice");
             Assert.True(GameRun.IsOpen(WindowId.UIShop));
-            Assert.True(Visible("UIShop/diceList"));
-            Assert.False(Visible("UIShop/coinList"));
+            Assert.True(GameRun.Visible("UIShop/diceList"));
+            Assert.False(GameRun.Visible("UIShop/coinList"));
 
             GameRun.Tap("UIShop/diceList/0/btnBuy");  // 1 die for 500
-            Assert.Equal(1500, Info.cash);
-            Assert.Equal(2, Info.dice);
-            Assert.Equal("1", Text("UIReward/reward_1/txtNum"));
-            Assert.False(Visible("UIReward/reward_2"));
+            Assert.Equal(1500, GameRun.Info.cash);
+            Assert.Equal(2, GameRun.Info.dice);
+            GameRun.Wait(1f);
+            Assert.Equal("1,500", GameRun.Text("UIShop/userInfo/cashNum"));
+            Assert.Equal("1", GameRun.Text("UIReward/reward_1/txtNum"));
+            Assert.False(GameRun.Visible("UIReward/reward_2"));
             GameRun.Tap("UIReward/btnCollect");
 
             GameRun.Tap("UIShop/btnTab");
-            Assert.True(Visible("UIShop/coinList"));
+            Assert.True(GameRun.Visible("UIShop/coinList"));
             Assert.Equal(6, GameRun.Find("UIShop/coinList").asList.numChildren);
             GameRun.Tap("UIShop/coinList/0/btnBuy");
-            Assert.Equal(1500, Info.cash);
+            Assert.Equal(1500, GameRun.Info.cash);
             Assert.False(GameRun.IsOpen(WindowId.UIReward));
 
             GameRun.Tap("UIShop/userInfo/btn_adddice");
-            Assert.True(Visible("UIShop/diceList"));
+            Assert.True(GameRun.Visible("UIShop/diceList"));
             GameRun.Tap("UIShop/bottom/btnHome");
             Assert.True(GameRun.IsOpen(WindowId.UIHall));
             GameRun.Tap("UIHall/bottom/btnShop");
-            Assert.True(Visible("UIShop/coinList"));
+            Assert.True(GameRun.Visible("UIShop/coinList"));
         }
 
         [Fact]
         public void First_pay_offer_shows_40001_buys_unpaid_and_closes_by_button_or_backdrop()
         {
-            EnterHall(GameRun.Finished());
+            GameRun.EnterHall(GameRun.Finished());
 
             GameRun.Tap("UIHall/btnFirstPay");
-            Assert.Equal("10,000", Text("UIFirstPay/txt_coin"));
-            Assert.Equal("5", Text("UIFirstPay/txt_dice"));
+            Assert.Equal("10,000", GameRun.Text("UIFirstPay/txt_coin"));
+            Assert.Equal("5", GameRun.Text("UIFirstPay/txt_dice"));
             GameRun.Tap("UIFirstPay/btnBuy");
             Assert.True(GameRun.IsOpen(WindowId.UIFirstPay));
-            Assert.False(Info.first_pay);
-            Assert.Equal(2000, Info.cash);
+            Assert.False(GameRun.Info.first_pay);
+            Assert.Equal(2000, GameRun.Info.cash);
 
             GameRun.Tap("UIFirstPay/btnClose");
             Assert.False(GameRun.IsOpen(WindowId.UIFirstPay));
@@ -181,7 +166,7 @@ namespace Game.Tests
         [Fact]
         public void Waiting_shows_while_the_store_works_and_closes_after_or_after_15_seconds()
         {
-            EnterHall(GameRun.Finished());
+            GameRun.EnterHall(GameRun.Finished());
             GameRun.Tap("UIHall/btnFirstPay");
 
             GRoot.inst.Tap("UIFirstPay/btnBuy");
@@ -201,19 +186,19 @@ namespace Game.Tests
         [Fact]
         public void A_granted_first_pay_shows_the_reward_and_collect_closes_it()
         {
-            EnterHall(GameRun.Finished());
+            GameRun.EnterHall(GameRun.Finished());
             Application.platform = RuntimePlatform.Android;
             UnityEngine.Purchasing.UnityPurchasing.TestPurchasesPaid = true;
 
             GameRun.Tap("UIHall/btnFirstPay");
             GameRun.Tap("UIFirstPay/btnBuy");
 
-            Assert.Equal(12000, Saved.cash);
-            Assert.Equal(6, Saved.dice);
-            Assert.True(Saved.first_pay);
+            Assert.Equal(12000, GameRun.SavedProfile.cash);
+            Assert.Equal(6, GameRun.SavedProfile.dice);
+            Assert.True(GameRun.SavedProfile.first_pay);
             Assert.False(GameRun.IsOpen(WindowId.UIFirstPay));
-            Assert.False(Visible("UIHall/btnFirstPay"));
-            Assert.Equal("10,000", Text("UIReward/reward_2/txtNum"));
+            Assert.False(GameRun.Visible("UIHall/btnFirstPay"));
+            Assert.Equal("10,000", GameRun.Text("UIReward/reward_2/txtNum"));
             GameRun.Tap("UIReward/btnCollect");
             Assert.False(GameRun.IsOpen(WindowId.UIReward));
         }
@@ -221,11 +206,11 @@ namespace Game.Tests
         [Fact]
         public void Settings_toggle_and_save_music_and_sound_and_show_the_version()
         {
-            EnterHall(GameRun.Finished());
+            GameRun.EnterHall(GameRun.Finished());
             GameRun.Tap("UIHall/userInfo/btn_menu");
             GameRun.Tap("UIHall/userInfo/menuBtns/btn_settings");
 
-            Assert.Equal("Version:" + Application.version, Text("UISetting/txtVersion"));
+            Assert.Equal("Version:" + Application.version, GameRun.Text("UISetting/txtVersion"));
             Assert.True(GameRun.Find("UISetting/tabMusic").asButton.selected);
             GameRun.Tap("UISetting/tabMusic");
             GameRun.Tap("UISetting/tabSound");
@@ -241,6 +226,7 @@ namespace Game.Tests
             GameRun.Tap("UIGamePlay/btnMenu");
             GameRun.Tap("UIGamePlay/menuBtnsPanel/btnSetting");
             Assert.False(GameRun.Find("UISetting/tabMusic").asButton.selected);
+            Assert.False(GameRun.Find("UISetting/tabSound").asButton.selected);
             GameRun.Tap("UISetting/tabMusic");
             Assert.Equal(0, PlayerPrefs.GetInt(SoundManage.PlayerPrefsMusicMute, -1));
         }
@@ -248,7 +234,7 @@ namespace Game.Tests
         [Fact]
         public void Mail_opens_from_the_top_menu_and_closes()
         {
-            EnterHall(GameRun.Finished());
+            GameRun.EnterHall(GameRun.Finished());
             GameRun.Tap("UIHall/userInfo/btn_menu");
             GameRun.Tap("UIHall/userInfo/menuBtns/btn_mail");
             Assert.True(GameRun.IsOpen(WindowId.UIMail));
@@ -259,19 +245,19 @@ namespace Game.Tests
         [Fact]
         public void Rules_from_the_game_menu_show_GameRule_txt()
         {
-            EnterTable(GameRun.Finished());
+            GameRun.EnterTable(GameRun.Finished());
             GameRun.Tap("UIGamePlay/btnMenu");
             GameRun.Tap("UIGamePlay/menuBtnsPanel/btnRule");
 
-            Assert.False(Visible("UIGamePlay/menuBtnsPanel"));
+            Assert.False(GameRun.Visible("UIGamePlay/menuBtnsPanel"));
             string rules = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Res", "GameRule.txt"));
-            Assert.Equal(rules, Text("UIGameRule/ruleCom/content"));
+            Assert.Equal(rules, GameRun.Text("UIGameRule/ruleCom/content"));
         }
 
         [Fact]
         public void Home_from_the_game_menu_leaves_and_clears_the_table_and_opens_the_hall()
         {
-            EnterTable(GameRun.Finished());
+            GameRun.EnterTable(GameRun.Finished());
             CardTable table = CardTable.Instance;
             Transform tableRoot = table.tableRoot;
             GameRun.Tap("UIGamePlay/btnMenu");
@@ -314,7 +300,7 @@ namespace Game.Tests
             Application.logMessageReceived += listen;
             try
             {
-                Info.guide_id = 110;
+                GameRun.Info.guide_id = 110;
                 UserData.Instance.NextStepGuideId();
                 Assert.False(reviewed);
                 GameRun.Wait(0.5f);

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ET;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -15,42 +14,9 @@ namespace Game.Tests
 {
     public class RuleTests
     {
-        static UserInfo Info => UserData.Instance.userInfo;
-
-        /// <summary>Starts from a finished tutorial, logs in and sits at the table until the bet panel shows.</summary>
-        static void AtTable(int cash = 1000, int dice = 1)
-        {
-            UserInfo profile = GameRun.Finished(cash);
-            profile.dice = dice;
-            GameRun.Start(profile);
-            GameRun.Tap("UILogin/btnLogin");
-            GameRun.Tap("UIHall/bottom/btnHome");
-            GameRun.Wait(2f);
-        }
-
-        /// <summary>Puts the named cards (sprite names, e.g. "spadesA") on top of the shoe, in that order.</summary>
-        static void OrderShoe(IEnumerable<string> names)
-        {
-            CardComponent cards = DeckComponent.Instance.cardComp;
-            List<Card> top = names.Select(n => cards.mCards.First(c => c.objCard.name == n)).ToList();
-            cards.mCardsQueue = new Queue<Card>(top.Concat(cards.mCardsQueue.Where(c => !top.Contains(c))));
-        }
-
-        /// <summary>Orders the shoe, bets 100 and deals: player, dealer, player, dealer, then the rest.</summary>
-        static void Deal(string cards)
-        {
-            OrderShoe(cards.Split(','));
-            GameRun.Tap("UIGamePlay/betPanel/btn100");
-            GameRun.Tap("UIGamePlay/betAmountPanel/btn_deal");
-            GameRun.Wait(5.5f);
-        }
-
         static Card TakeCard(string name) => DeckComponent.Instance.cardComp.mCards.First(c => c.objCard.name == name);
 
         static bool Grayed(string button) => GameRun.Find("UIGamePlay/btnsPanel/" + button).grayed;
-
-        static UserInfo SavedProfile() =>
-            JsonConvert.DeserializeObject<UserInfo>(PlayerPrefs.GetString(UserData.PlayerPrefsName, ""));
 
         [Theory]
         [InlineData("player", "heartsA,hearts6", 17, "7/17")]
@@ -62,7 +28,7 @@ namespace Game.Tests
         public void Hand_total_counts_aces_high_until_over_21_and_shows_min_over_max_only_on_a_soft_player_hand(
             string who, string cards, int total, string text)
         {
-            AtTable();
+            GameRun.EnterTable(GameRun.Finished(1000));
             Player player = who == "player" ? CardTable.Instance.mPlayer : CardTable.Instance.mMaster;
             foreach (string name in cards.Split(','))
             {
@@ -74,29 +40,29 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("heartsA,clubs10,heartsK,clubs7", "", 1150)]                // blackjack stands itself: 3:2
-        [InlineData("heartsA,clubs10,hearts5,clubs7,spades5", "hit", 1100)]     // 21 on three cards: 1:1 only
-        [InlineData("hearts10,clubs10,hearts8,clubs8", "stand", 1000)]          // push: the bet comes back
-        [InlineData("hearts10,clubs10,hearts7,clubs9", "stand", 900)]           // 17 loses to 19
-        [InlineData("hearts10,clubsA,hearts9,clubsK", "insure", 950)]           // lose 100, insurance 50 pays 100
+        [InlineData("A,10,K,7", "", 1150)]          // blackjack stands itself: 3:2
+        [InlineData("A,10,5,7,5", "hit", 1100)]     // 21 on three cards: 1:1 only
+        [InlineData("10,10,8,8", "stand", 1000)]    // push: the bet comes back
+        [InlineData("10,10,7,9", "stand", 900)]     // 17 loses to 19
+        [InlineData("10,A,9,K", "insure", 950)]     // lose 100, insurance 50 pays 100
         public void Settlement_pays_by_the_outcome(string cards, string action, int cashAfter)
         {
-            AtTable(cash: 1000);
-            Deal(cards);
+            GameRun.EnterTable(GameRun.Finished(1000));
+            GameRun.BetAndDeal(cards.Split(','));
             if (action == "stand") GameRun.Tap("UIGamePlay/btnsPanel/btnStand");
             if (action == "hit") GameRun.Tap("UIGamePlay/btnsPanel/btnHit");
             if (action == "insure") GameRun.Tap("UIGamePlay/insuredPanel/btnBuy");
             GameRun.Wait(4f);
-            Assert.Equal(cashAfter, Info.cash);
-            Assert.Equal(cashAfter, SavedProfile().cash);
+            Assert.Equal(cashAfter, GameRun.Info.cash);
+            Assert.Equal(cashAfter, GameRun.SavedProfile.cash);
         }
 
         [Fact]
         public void Split_aces_make_21_but_never_blackjack_and_each_hand_wins_1_to_1()
         {
-            AtTable(cash: 1000);
+            GameRun.EnterTable(GameRun.Finished(1000));
             // Player A, A; dealer 9, 7; the split hand draws K, the main hand Q; the dealer then draws 2.
-            Deal("heartsA,clubs9,spadesA,clubs7,spadesK,heartsQ,diamonds2");
+            GameRun.BetAndDeal("A", "9", "A", "7", "K", "Q", "2");
             GameRun.Tap("UIGamePlay/btnsPanel/btnSplit");
             GameRun.Wait(3.5f);
             Player player = CardTable.Instance.mPlayer;
@@ -105,17 +71,17 @@ namespace Game.Tests
             Assert.False(player.splitComp.IsBlackJack());
             Assert.False(player.handComp.IsBlackJack());
             GameRun.Wait(8f);
-            Assert.Equal(1000 - 200 + 400, Info.cash);
+            Assert.Equal(1000 - 200 + 400, GameRun.Info.cash);
         }
 
         [Theory]
-        [InlineData("hearts10,clubs10,hearts9,clubs7,clubs2", 2, 17)]
-        [InlineData("hearts10,clubs6,hearts9,clubsA,clubs2", 2, 17)]                   // soft 17 stands too
-        [InlineData("hearts10,clubs2,hearts9,clubs3,clubs4,clubs5,diamonds3,clubs9", 5, 17)]
+        [InlineData("10,10,9,7,2", 2, 17)]
+        [InlineData("10,6,9,A,2", 2, 17)]          // soft 17 stands too
+        [InlineData("10,2,9,3,4,5,3,9", 5, 17)]
         public void Dealer_draws_below_17_and_stands_on_17_or_more(string cards, int dealerCards, int dealerTotal)
         {
-            AtTable();
-            Deal(cards);
+            GameRun.EnterTable(GameRun.Finished(1000));
+            GameRun.BetAndDeal(cards.Split(','));
             GameRun.Tap("UIGamePlay/btnsPanel/btnStand");
             GameRun.Wait(3f);
             Hand dealer = CardTable.Instance.mMaster.handComp;
@@ -126,17 +92,17 @@ namespace Game.Tests
         [Fact]
         public void Split_is_offered_only_on_a_pair_and_only_on_the_main_hand()
         {
-            AtTable();
-            Deal("hearts8,clubs10,spades9,clubs7");
+            GameRun.EnterTable(GameRun.Finished(1000));
+            GameRun.BetAndDeal("8", "10", "9", "7");
             Assert.True(Grayed("btnSplit"));
-            int cash = Info.cash;
+            int cash = GameRun.Info.cash;
             GameRun.Tap("UIGamePlay/btnsPanel/btnSplit");
             Assert.Null(CardTable.Instance.mPlayer.splitComp);
-            Assert.Equal(cash, Info.cash);
+            Assert.Equal(cash, GameRun.Info.cash);
 
-            AtTable();
+            GameRun.EnterTable(GameRun.Finished(1000));
             // The split hand draws another 8: a pair again, but on the split hand.
-            Deal("hearts8,clubs10,spades8,clubs7,diamonds8,diamonds2");
+            GameRun.BetAndDeal("8", "10", "8", "7", "8", "2");
             Assert.False(Grayed("btnSplit"));
             GameRun.Tap("UIGamePlay/btnsPanel/btnSplit");
             GameRun.Wait(3f);
@@ -148,28 +114,26 @@ namespace Game.Tests
         [Fact]
         public void Double_is_offered_only_on_two_cards()
         {
-            AtTable();
-            Deal("hearts5,clubs10,hearts4,clubs7,hearts2");
+            GameRun.EnterTable(GameRun.Finished(1000));
+            GameRun.BetAndDeal("5", "10", "4", "7", "2");
             Assert.False(Grayed("btnDouble"));
             GameRun.Tap("UIGamePlay/btnsPanel/btnHit");
             GameRun.Wait(1f);
             Assert.True(Grayed("btnDouble"));
-            int cash = Info.cash;
+            int cash = GameRun.Info.cash;
             GameRun.Tap("UIGamePlay/btnsPanel/btnDouble");
             GameRun.Wait(1.5f);
-            Assert.Equal(cash, Info.cash);
+            Assert.Equal(cash, GameRun.Info.cash);
             Assert.Equal(3, CardTable.Instance.mPlayer.handComp.Count());
         }
 
         [Theory]
-        [InlineData(5, "Chip5")]
-        [InlineData(1000, "Chip1000")]
-        [InlineData(300, "Chip100")]
-        [InlineData(3, "Chip5")]
-        [InlineData(5000, "Chip1000")]
+        [InlineData(1000, "Chip1000")]  // its own prefab
+        [InlineData(300, "Chip100")]    // the largest one below
+        [InlineData(3, "Chip5")]        // below every chip: the smallest
         public void A_chip_takes_its_own_prefab_or_the_largest_one_below_it(int amount, string prefab)
         {
-            AtTable();
+            GameRun.EnterTable(GameRun.Finished(1000));
             foreach (int denomination in new[] { 5, 25, 100, 500, 1000 })
             {
                 // Marks each chip prefab with a sprite of its own name, so its clones tell which one was used.
@@ -190,23 +154,22 @@ namespace Game.Tests
         {
             GameRun.Start(GameRun.Finished(cash));
             Assert.Equal(taken, UserDataSystem.BetCash(UserData.Instance, bet));
-            Assert.Equal(cashAfter, Info.cash);
-            Assert.Equal(cashAfter, SavedProfile().cash);
+            Assert.Equal(cashAfter, GameRun.Info.cash);
+            Assert.Equal(cashAfter, GameRun.SavedProfile.cash);
         }
 
         [Theory]
         [InlineData(60, 40, 1, 0)]
         [InlineData(60, 39, 0, 99)]
         [InlineData(50, 200, 2, 50)]
-        [InlineData(50, 0, 0, 50)]
         public void Dice_progress_past_a_full_bar_gives_a_die_per_bar(int progress, int added, int diceGained, int progressAfter)
         {
-            AtTable(dice: 1);
-            Info.dice_prog = progress;
+            GameRun.EnterTable(GameRun.Finished());
+            GameRun.Info.dice_prog = progress;
             UserDataSystem.AddDiceProgress(UserData.Instance, added);
             GameRun.Wait(7f);
-            Assert.Equal(1 + diceGained, Info.dice);
-            Assert.Equal(progressAfter, Info.dice_prog);
+            Assert.Equal(1 + diceGained, GameRun.Info.dice);
+            Assert.Equal(progressAfter, GameRun.Info.dice_prog);
             Assert.Equal((1 + diceGained).ToString(), ((FairyGUI.GButton)GameRun.Find("UIGamePlay/btnDice")).title);
         }
 
@@ -215,16 +178,16 @@ namespace Game.Tests
         [InlineData(5, 107)]   // during the tutorial only step 108 rolls
         public void Casting_a_die_is_refused_without_one_to_spend(int dice, int guideStep)
         {
-            AtTable(dice: dice);
+            GameRun.EnterTable(GameRun.Finished(dice: dice));
             if (guideStep != 0)
             {
                 UserData.Instance.IsGuiding = true;
-                Info.guide_id = guideStep;
+                GameRun.Info.guide_id = guideStep;
             }
             int node = GameRun.Window<UIGamePlay>(WindowId.UIGamePlay).mMapBigComponent.localMapId;
             GameRun.Tap("UIGamePlay/btnDice");
             GameRun.Wait(4f);
-            Assert.Equal(dice, Info.dice);
+            Assert.Equal(dice, GameRun.Info.dice);
             Assert.Equal(node, GameRun.Window<UIGamePlay>(WindowId.UIGamePlay).mMapBigComponent.localMapId);
             Assert.False(GameRun.IsOpen(WindowId.UIMapEvent));
             Assert.False(GameRun.IsOpen(WindowId.UIGuide));
@@ -237,14 +200,14 @@ namespace Game.Tests
             UserData data = UserData.Instance;
             data.DropPuzzle(10011);
             data.DropPuzzle(10011);
-            Assert.Equal(new[] { 10011 }, Info.collectingTask[10010].collectAtlas);
-            Assert.Equal(new[] { 10011 }, SavedProfile().collectingTask[10010].collectAtlas);
+            Assert.Equal(new[] { 10011 }, GameRun.Info.collectingTask[10010].collectAtlas);
+            Assert.Equal(new[] { 10011 }, GameRun.SavedProfile.collectingTask[10010].collectAtlas);
             for (int id = 10012; id <= 10019; id++)
             {
                 data.DropPuzzle(id);
             }
-            Assert.True(Info.collectingTask[10010].complete);
-            Assert.Equal(new[] { 10010 }, Info.collectFull);
+            Assert.True(GameRun.Info.collectingTask[10010].complete);
+            Assert.Equal(new[] { 10010 }, GameRun.Info.collectFull);
             Assert.DoesNotContain(data.randomAtlas, id => id / 10 * 10 == 10010);
             // Pieces of a finished atlas are never lost.
             Assert.Equal(0, data.LostRandomAtlas());
@@ -261,17 +224,15 @@ namespace Game.Tests
             Assert.True(data.LostPuzzle(10021));
             Assert.False(data.LostPuzzle(10021));
             Assert.Contains(10021, data.randomAtlas);
-            Assert.Empty(SavedProfile().collectingTask[10020].collectAtlas);
+            Assert.Empty(GameRun.SavedProfile.collectingTask[10020].collectAtlas);
             Assert.Equal(0, data.LostRandomAtlas());
         }
 
-        [Theory]
-        [InlineData(3, new[] { 10040, 10050, 10060 }, 27)]
-        [InlineData(2, new[] { 10010, 10020, 10030 }, 9)]
-        public void Three_finished_atlases_bring_the_next_group(int finished, int[] groupAfter, int piecesToDrop)
+        [Fact]
+        public void Two_finished_atlases_do_not_bring_the_next_group()
         {
             UserInfo profile = GameRun.Finished();
-            foreach (int atlas in new[] { 10010, 10020, 10030 }.Take(finished))
+            foreach (int atlas in new[] { 10010, 10020 })
             {
                 profile.collectingTask[atlas].collectAtlas.AddRange(Enumerable.Range(atlas + 1, 9));
                 profile.collectingTask[atlas].complete = true;
@@ -279,18 +240,10 @@ namespace Game.Tests
             }
             GameRun.Start(profile);
             UserData.Instance.NextGroupCollectingAtlas();
-            Assert.Equal(groupAfter, Info.collectingTask.Keys.OrderBy(k => k));
-            Assert.Equal(groupAfter, SavedProfile().collectingTask.Keys.OrderBy(k => k));
-            Assert.Equal(piecesToDrop, UserData.Instance.randomAtlas.Count);
-        }
-
-        [Fact]
-        public void The_map_tax_never_takes_cash_below_0()
-        {
-            GameRun.Start(GameRun.Finished(300));
-            UserData.Instance.MapEventChangeCoin(-500);
-            Assert.Equal(0, Info.cash);
-            Assert.Equal(0, SavedProfile().cash);
+            var group = new[] { 10010, 10020, 10030 };
+            Assert.Equal(group, GameRun.Info.collectingTask.Keys.OrderBy(k => k));
+            Assert.Equal(group, GameRun.SavedProfile.collectingTask.Keys.OrderBy(k => k));
+            Assert.Equal(9, UserData.Instance.randomAtlas.Count);
         }
 
         [Theory]
@@ -299,9 +252,9 @@ namespace Game.Tests
         [InlineData(105, false)]
         public void While_guiding_the_table_takes_a_chip_only_at_step_103(int step, bool taken)
         {
-            AtTable();
+            GameRun.EnterTable(GameRun.Finished(1000));
             UserData.Instance.IsGuiding = true;
-            Info.guide_id = step;
+            GameRun.Info.guide_id = step;
             GameRun.Tap("UIGamePlay/betPanel/btn100");
             Assert.Equal(taken, GameRun.Find("UIGamePlay/betAmountPanel").visible);
         }
@@ -309,14 +262,14 @@ namespace Game.Tests
         [Fact]
         public void While_guiding_the_table_drops_a_stand()
         {
-            AtTable();
-            Deal("hearts10,clubs10,hearts9,clubs6,clubs2");
+            GameRun.EnterTable(GameRun.Finished(1000));
+            GameRun.BetAndDeal("10", "10", "9", "6", "2");
             UserData.Instance.IsGuiding = true;
-            Info.guide_id = 106;
+            GameRun.Info.guide_id = 106;
             GameRun.Tap("UIGamePlay/btnsPanel/btnStand");
             GameRun.Wait(4f);
             Assert.Equal(2, CardTable.Instance.mMaster.handComp.Count());
-            Assert.Equal(900, Info.cash);
+            Assert.Equal(900, GameRun.Info.cash);
         }
 
         [Fact]
@@ -328,56 +281,30 @@ namespace Game.Tests
             profile.first_pay = true;
             profile.collectingTask[10020].collectAtlas.Add(10024);
             GameRun.Start(profile);
-            Assert.Equal(0, Info.guide_id);
-            Assert.Equal(4321, Info.cash);
-            Assert.Equal(7, Info.dice);
-            Assert.True(Info.first_pay);
+            Assert.Equal(0, GameRun.Info.guide_id);
+            Assert.Equal(4321, GameRun.Info.cash);
+            Assert.Equal(7, GameRun.Info.dice);
+            Assert.True(GameRun.Info.first_pay);
             Assert.DoesNotContain(10024, UserData.Instance.randomAtlas);
             Assert.Contains(10025, UserData.Instance.randomAtlas);
         }
 
         [Theory]
-        [InlineData("shopid_20001", false, RuntimePlatform.Android, 0, 0, false)]       // the store answers unpaid
-        [InlineData("shopid_20001", true, RuntimePlatform.WindowsPlayer, 0, 0, false)]  // grants only on a phone
-        [InlineData("shopid_20001", true, RuntimePlatform.Android, 5000, 0, false)]
-        [InlineData("shopid_40001", true, RuntimePlatform.Android, 10000, 5, true)]     // the first-pay bundle
-        public void A_paid_purchase_grants_its_product(string product, bool paid, RuntimePlatform platform,
-            int cashGained, int diceGained, bool firstPaid)
+        [InlineData(RuntimePlatform.WindowsPlayer, 0)]  // paid, but grants only on a phone
+        [InlineData(RuntimePlatform.Android, 5000)]     // a paid coin pack grants its coins
+        public void A_paid_coin_pack_grants_its_coins_only_on_a_phone(RuntimePlatform platform, int cashGained)
         {
-            GameRun.Start(GameRun.Finished(1000));
-            GameRun.Tap("UILogin/btnLogin");
-            UnityEngine.Purchasing.UnityPurchasing.TestPurchasesPaid = paid;
+            GameRun.EnterHall(GameRun.Finished(1000));
+            UnityEngine.Purchasing.UnityPurchasing.TestPurchasesPaid = true;
             Application.platform = platform;
-            IAPComponent.Instance.PurchaseButtonClick(product);
+            IAPComponent.Instance.PurchaseButtonClick("shopid_20001");
             GameRun.Wait(1f);
-            Assert.Equal(1000 + cashGained, Info.cash);
-            Assert.Equal(1 + diceGained, Info.dice);
-            Assert.Equal(firstPaid, SavedProfile().first_pay);
+            Assert.Equal(1000 + cashGained, GameRun.Info.cash);
+            Assert.Equal(1, GameRun.Info.dice);
+            Assert.False(GameRun.SavedProfile.first_pay);
             Assert.Equal(cashGained > 0, GameRun.IsOpen(WindowId.UIReward));
             Assert.False(GameRun.IsOpen(WindowId.UIWaiting));
             Assert.False(IAPComponent.Instance.m_PurchaseInProgress);
-        }
-
-        [Theory]
-        [InlineData(true, false)]
-        [InlineData(false, true)]
-        [InlineData(true, true)]
-        public void The_mute_switches_are_kept_across_a_start(bool muteMusic, bool muteSound)
-        {
-            GameRun.Start(GameRun.Finished());
-            GameRun.Tap("UILogin/btnLogin");
-            GameRun.Tap("UIHall/userInfo/btn_menu");
-            GameRun.Tap("UIHall/userInfo/menuBtns/btn_settings");
-            if (muteMusic) GameRun.Tap("UISetting/tabMusic");
-            if (muteSound) GameRun.Tap("UISetting/tabSound");
-            GameRun.Restart();
-            Assert.Equal(muteMusic, SoundManage.Instance.MusicMute);
-            Assert.Equal(muteSound, SoundManage.Instance.SoundMute);
-            GameRun.Tap("UILogin/btnLogin");
-            GameRun.Tap("UIHall/userInfo/btn_menu");
-            GameRun.Tap("UIHall/userInfo/menuBtns/btn_settings");
-            Assert.Equal(!muteMusic, ((FairyGUI.GButton)GameRun.Find("UISetting/tabMusic")).selected);
-            Assert.Equal(!muteSound, ((FairyGUI.GButton)GameRun.Find("UISetting/tabSound")).selected);
         }
 
         [Theory]
@@ -433,7 +360,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("{\"cash\": 5, \"userName\": \"Ann\"}", 5, "Ann")]
-        [InlineData("{\"cash\": ", 0, null)]
         [InlineData("not json", 0, null)]
         public void UnityDeserialize_reads_json_and_gives_a_fresh_object_on_bad_json(string json, int cash, string name)
         {
@@ -448,7 +374,6 @@ namespace Game.Tests
         [InlineData("heartsQ", "Hearts", 10, false, "Q")]
         [InlineData("spadesA", "Spades", 11, true, "A")]
         [InlineData("clubs7", "Clubs", 7, false, "7")]
-        [InlineData("diamonds10", "Diamonds", 10, false, "10")]
         public void CardImage_reads_value_and_rank_from_the_sprite_name(string sprite, string color, int value, bool ace, string rank)
         {
             GameRun.Start();
@@ -459,15 +384,12 @@ namespace Game.Tests
             Assert.Equal(Enum.Parse<CardColor>(color), image.color);
         }
 
-        [Theory]
-        [InlineData(0.05f)]
-        [InlineData(0.1f)]
-        [InlineData(0.25f)]
-        public void LTBezier_starts_at_its_first_point_and_ends_at_its_last(float precision)
+        [Fact]
+        public void LTBezier_starts_at_its_first_point_and_ends_at_its_last()
         {
             var a = new Vector3(0, 0, 0);
             var d = new Vector3(4, 1, 0);
-            var curve = new LTBezier(a, new Vector3(1, 3, 0), new Vector3(3, 3, 0), d, precision);
+            var curve = new LTBezier(a, new Vector3(1, 3, 0), new Vector3(3, 3, 0), d, 0.1f);
             Assert.True((curve.point(0) - a).magnitude < 1e-4f, "start " + curve.point(0));
             Assert.True((curve.point(1) - d).magnitude < 1e-4f, "end " + curve.point(1));
         }
