@@ -11,7 +11,6 @@ namespace ET
     [FriendOf(typeof(DeckComponent))]
     public static class CardComponentSystem
     {
-        private static readonly string[] Colors = { "Clubs", "Diamonds", "Hearts", "Spades" };
         private static readonly string[] Ranks = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
 
         /// <summary>
@@ -23,8 +22,13 @@ namespace ET
             self.CardPrefab = DataMgr.LoadGameObject<GameObject>("Card");
             Sprite imgBg = DataMgr.LoadGameObject<Sprite>("card_back");
             List<Card> cards = new List<Card>();
-            foreach (string color in Colors)
+            foreach (CardColor cardColor in System.Enum.GetValues(typeof(CardColor)))
             {
+                if (cardColor == CardColor.None)
+                {
+                    continue;
+                }
+                string color = cardColor.ToString();
                 foreach (string rank in Ranks)
                 {
                     CardImage cardImage = new CardImage(DataMgr.LoadGameObject<Sprite>(color.ToLower() + rank), color);
