@@ -6,7 +6,7 @@ namespace ET
 	{
 		/// <summary>
 		/// The nine pieces of the atlas the given piece belongs to (piece 10017 is in atlas 10010):
-		/// each item's data is the piece id when collected, else 0.
+		/// each item's data is the piece id when collected, else 0; txtCollect counts the held ones.
 		/// </summary>
 		static void ShowList(this UIMapAtlas self, int atlasId)
 		{
@@ -20,6 +20,7 @@ namespace ET
 				obj.data = atlasInfo.collectAtlas.Contains(id) ? id : 0;
 				self.RenderListItem(i, obj);
 			}
+			self.txtCollect.text = string.Format("COLLECT {0}/9", atlasInfo.collectAtlas.Count);
 		}
 	}
 }

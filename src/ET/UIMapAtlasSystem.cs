@@ -25,7 +25,7 @@ namespace ET
 
 			self.txtTip = self.mPanel.GetChild("txtTip").asTextField;
 			self.txtCollect = self.mPanel.GetChild("txtCollect").asTextField;
-			// Placeholder text; this code never updates the count from the player's collection.
+			// Shown when no piece is gained or lost; ShowList sets the atlas's count otherwise.
 			self.txtCollect.text = "COLLECT 0/9";
 
 			self.btnMid = self.mPanel.GetChild("btnMid").asButton;

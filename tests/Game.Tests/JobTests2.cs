@@ -62,6 +62,7 @@ namespace Game.Tests
 
             Assert.True(GameRun.IsOpen(WindowId.UIMapAtlas));
             Assert.Equal("COLLECT", GameRun.Find("UIMapAtlas/btnMid").asButton.title);
+            Assert.Equal("COLLECT 9/9", GameRun.Text("UIMapAtlas/txtCollect"));
             Assert.All(Enumerable.Range(0, 9), i => Assert.Equal(10031 + i, (int)GameRun.Find("UIMapAtlas/list/" + i).data));
             Assert.Contains(10030, GameRun.Info.collectFull);
             GameRun.Tap("UIMapAtlas/btnMid");
@@ -76,15 +77,16 @@ namespace Game.Tests
         public void An_atlas_penalty_node_loses_a_piece()
         {
             var profile = GameRun.Finished();
-            AddAtlas(profile, 10020, 1);
+            AddAtlas(profile, 10020, 2);
             GameRun.EnterTable(profile);
 
             MoveMapsAndPlayEvent(8);  // node 9 takes a piece
 
             Assert.Equal("RETURN", GameRun.Find("UIMapAtlas/btnMid").asButton.title);
-            Assert.Empty(GameRun.SavedProfile.collectingTask[10020].collectAtlas);
+            Assert.Equal("COLLECT 1/9", GameRun.Text("UIMapAtlas/txtCollect"));
+            Assert.Single(GameRun.SavedProfile.collectingTask[10020].collectAtlas);
             GameRun.Tap("UIMapAtlas/btnMid");
-            Assert.Equal("0/27", GameRun.Text("UIGamePlay/topHeaderPanel/txtDebris"));
+            Assert.Equal("1/27", GameRun.Text("UIGamePlay/topHeaderPanel/txtDebris"));
         }
 
         [Fact]
