@@ -13,6 +13,10 @@ namespace ET
     {
         private static readonly string[] Ranks = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
 
+        // The tutorial's hand: player 2, dealer 7 face up, player 3, dealer 10, then hits of 4 and 5:
+        // no ace, blackjack, bust or 21 stops the guide, and a 7 face up skips the dealer's peek.
+        private static readonly string[] GuideRanks = { "2", "7", "3", "10", "4", "5" };
+
         /// <summary>
         /// Card sprites are named by colour in lower case and rank, e.g. "heartsQ"; every card
         /// starts face down in the shoe.
@@ -64,7 +68,7 @@ namespace ET
 
         /// <summary>
         /// Every card goes back into the shoe face down; the yellow card is queued with 10 to 15
-        /// cards after it.
+        /// cards after it. While guiding, the shoe starts with the tutorial's hand.
         /// </summary>
         public static void ShuffleCards(this CardComponent self)
         {
@@ -91,6 +95,16 @@ namespace ET
                 Card temp = cards[i];
                 cards[i] = cards[j];
                 cards[j] = temp;
+            }
+            if (UserData.Instance.IsGuiding)
+            {
+                for (int i = 0; i < GuideRanks.Length; i++)
+                {
+                    int j = cards.FindIndex(i, card => card.name == GuideRanks[i]);
+                    Card temp = cards[i];
+                    cards[i] = cards[j];
+                    cards[j] = temp;
+                }
             }
             cards.Insert(cards.Count - RandomGenerator.RandomNumber(10, 16), yellowCard);
             self.mCardsQueue.Clear();

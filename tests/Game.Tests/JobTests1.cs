@@ -99,7 +99,6 @@ namespace Game.Tests
             AssertGuide(101);
             GameRun.Tap("UIHall/bottom/btnHome");
             AssertGuide(102);
-            GameRun.OrderShoe("2", "10", "3", "7", "4", "5");
             TapGuideBackdrop();
             AssertGuide(103);
             GameRun.Tap("UIGamePlay/betPanel/btn100");
