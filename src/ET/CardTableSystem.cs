@@ -421,8 +421,8 @@ namespace ET
                     {
                         HandSystem.ShowAllCard(PlayerSystem.GetCurrentHand(master));
                         // Passing true makes the dealer total 0 in settlement, so the player's
-                        // blackjack is compared against nothing.
-                        await self.coSettlement(true);
+                        // blackjack wins; a dealer blackjack (ten up) settles on its 21, a push.
+                        await self.coSettlement(!HandSystem.IsBlackJack(PlayerSystem.GetCurrentHand(master)));
                     }
                 }
                 else

@@ -41,6 +41,7 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("A,10,K,7", "", 1150)]          // blackjack stands itself: 3:2
+        [InlineData("A,10,K,A", "", 1000)]          // both blackjack, the dealer's with a ten up: push
         [InlineData("A,10,5,7,5", "hit", 1100)]     // 21 on three cards: 1:1 only
         [InlineData("10,10,8,8", "stand", 1000)]    // push: the bet comes back
         [InlineData("10,10,7,9", "stand", 900)]     // 17 loses to 19
