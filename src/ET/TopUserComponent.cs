@@ -144,9 +144,9 @@ namespace ET
 		public static void StageTouchBegin(this TopUserComponent self, EventContext context)
 		{
 			var obj = GRoot.inst.touchTarget;
-			// A touch anywhere outside the menu buttons closes the menu. Touches on btnMenu also
-			// count as outside, but HideMenu does nothing when the menu is already closed.
-			if(!self.menuBtns.IsAncestorOf(obj))
+			// A touch anywhere outside the menu buttons closes the menu. Touches on btnMenu are
+			// left to its own click, which opens or closes the menu.
+			if(!self.menuBtns.IsAncestorOf(obj) && obj != self.btnMenu && !self.btnMenu.IsAncestorOf(obj))
 			{
 				self.HideMenu();
 			}
@@ -160,6 +160,7 @@ namespace ET
 			if(self.isOpenMenu)
 			{
 				self.isOpenMenu = false;
+				self.openTrans.Stop();
 				self.btnMail.touchable = false;
 				self.btnSetting.touchable = false;
 				self.openTrans.PlayReverse();

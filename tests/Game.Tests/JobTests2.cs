@@ -238,6 +238,10 @@ namespace Game.Tests
         {
             GameRun.EnterHall(GameRun.Finished());
             GameRun.Tap("UIHall/userInfo/btn_menu");
+            // The menu button closes the menu it opened.
+            GameRun.Tap("UIHall/userInfo/btn_menu");
+            Assert.False(GameRun.Find("UIHall/userInfo/menuBtns/btn_mail").touchable);
+            GameRun.Tap("UIHall/userInfo/btn_menu");
             GameRun.Tap("UIHall/userInfo/menuBtns/btn_mail");
             Assert.True(GameRun.IsOpen(WindowId.UIMail));
             GameRun.Tap("UIMail/btnClose");
