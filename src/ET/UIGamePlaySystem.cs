@@ -406,9 +406,9 @@ namespace ET
 
         public static void ShowGameBtnsPanel(this UIGamePlay self, bool isUseDouble, bool isUseSplit)
         {
-            // The show animation restarts only when the panel is hidden, or while it is still
-            // animating in. A panel already shown, or one caught mid-hide, is left to finish.
-            if (!self.btnsPanel.visible || (self.showBtns.playing && self.btnsPanel.touchable))
+            // The show animation restarts when the panel is hidden, or while it is still animating
+            // in or out: stopping a hide drops the callback that would hide the panel after it.
+            if (!self.btnsPanel.visible || self.showBtns.playing)
             {
                 self.showBtns.Stop();
                 self.showBtns.Play();

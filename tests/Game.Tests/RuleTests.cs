@@ -128,6 +128,18 @@ namespace Game.Tests
             Assert.Equal(3, CardTable.Instance.mPlayer.handComp.Count());
         }
 
+        [Fact]
+        public void Buttons_shown_while_they_hide_stay_shown()
+        {
+            GameRun.EnterTable(GameRun.Finished(1000));
+            GameRun.BetAndDeal("10", "10", "6", "7");
+            UIGamePlay gamePlay = GameRun.Window<UIGamePlay>(WindowId.UIGamePlay);
+            gamePlay.HideGameBtnsPanel();
+            gamePlay.ShowGameBtnsPanel(true, false);
+            GameRun.Wait(1f);
+            Assert.True(GameRun.Visible("UIGamePlay/btnsPanel"));
+        }
+
         [Theory]
         [InlineData(1000, "Chip1000")]  // its own prefab
         [InlineData(300, "Chip100")]    // the largest one below
