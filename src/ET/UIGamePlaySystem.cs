@@ -481,9 +481,9 @@ namespace ET
 
         private static void ClickPlayerActionSend(this UIGamePlay self, EPlayerAction action, int num = 0)
         {
-            // While guiding, every action except Hit is dropped before it is published. This
-            // includes insurance and stand, although their panels have already started closing.
-            if (UserData.Instance.IsGuiding && action != EPlayerAction.Hit)
+            // While guiding, every action except Hit is dropped before it is published. The
+            // insurance answers still go, as their panel has closed and a bought insurance is paid.
+            if (UserData.Instance.IsGuiding && action != EPlayerAction.Hit && action != EPlayerAction.BuyInsure && action != EPlayerAction.CancelBuyInsure)
             {
                 return;
             }

@@ -273,7 +273,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void While_guiding_the_table_drops_a_stand()
+        public void While_guiding_the_table_drops_a_stand_but_takes_an_insurance()
         {
             GameRun.EnterTable(GameRun.Finished(1000));
             GameRun.BetAndDeal("10", "10", "9", "6", "2");
@@ -283,6 +283,15 @@ namespace Game.Tests
             GameRun.Wait(4f);
             Assert.Equal(2, CardTable.Instance.mMaster.handComp.Count());
             Assert.Equal(900, GameRun.Info.cash);
+
+            // An insurance bought while guiding is paid and still placed.
+            GameRun.EnterTable(GameRun.Finished(1000));
+            GameRun.BetAndDeal("10", "A", "9", "7");
+            UserData.Instance.IsGuiding = true;
+            GameRun.Tap("UIGamePlay/insuredPanel/btnBuy");
+            GameRun.Wait(1.5f);
+            Assert.Equal(850, GameRun.Info.cash);
+            Assert.Equal(50, CardTable.Instance.mPlayer.handComp.BitInsureChip);
         }
 
         [Fact]
