@@ -29,9 +29,9 @@ public abstract class WikiSingleton<T> : MonoBehaviour where T : Component
     }
     protected virtual void Awake()
     {
-        // If Instance was read before this Awake, the field already holds this same object, so the
-        // else branch would destroy the live singleton.
-        if (instance == null)
+        // If Instance was read before this Awake, the field already holds this same object, which
+        // is kept; only another copy is destroyed.
+        if (instance == null || instance == this)
         {
             instance = this as T;
             DontDestroyOnLoad(gameObject);

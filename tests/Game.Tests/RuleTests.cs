@@ -294,6 +294,28 @@ namespace Game.Tests
             Assert.Equal(50, CardTable.Instance.mPlayer.handComp.BitInsureChip);
         }
 
+        /// <summary>A behaviour whose Awake, run before the entrance's own, reads the entrance singleton.</summary>
+        class ReadsEntranceOnAwake : MonoBehaviour
+        {
+            void Awake() => Assert.NotNull(GameEntrance.Instance);
+        }
+
+        [Fact]
+        public void An_entrance_read_before_its_own_Awake_stays_the_singleton()
+        {
+            Engine.Quit();
+            Engine.Reset();
+            GameEntrance.isInit = false;
+            var go = new GameObject("GameEntrance");
+            go.SetActive(false);
+            go.AddComponent<ReadsEntranceOnAwake>();
+            GameEntrance entrance = go.AddComponent<GameEntrance>();
+            go.SetActive(true);
+            Engine.Run(1f);
+            Assert.True(entrance != null);
+            Assert.Same(entrance, GameEntrance.Instance);
+        }
+
         [Fact]
         public void A_saved_profile_is_read_back_and_an_unfinished_guide_restarts()
         {
