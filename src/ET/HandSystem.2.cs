@@ -554,7 +554,8 @@ namespace ET
         
         private static void CopyChipGameObject(this Hand self,string chipName)
         {
-            var objChip = global::DataMgr.LoadGameObject<GameObject>(chipName);
+            // chipName is "Chip<amount>"; the prefab is that amount's denomination, as AddChipGameObject picks it.
+            var objChip = global::DataMgr.LoadGameObject<GameObject>(GetChipName(int.Parse(chipName.Replace("Chip", ""))));
             if (objChip != null)
             {
                 var offsetX = RandomGenerator.RandomNumber(-150, 150);
