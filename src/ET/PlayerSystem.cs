@@ -97,8 +97,8 @@ namespace ET
         public static bool IsSplitCurrentHand(this Player self)
         {
             var currHand = self.GetCurrentHand();
-            // Only the main hand may split, which allows just one split per player.
-            return currHand.IsSplit() && currHand.handType==EHandType.Main;
+            // Only the main hand may split, and only while no split hand exists: one split per player.
+            return currHand.IsSplit() && currHand.handType==EHandType.Main && !self.IsSplit();
         }
         public static bool IsBushByCurrentHand(this Player self)
         {
