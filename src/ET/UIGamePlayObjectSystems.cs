@@ -4,8 +4,7 @@ using UnityEngine;
 namespace ET
 {
     /// <summary>
-    /// The class is named for UIGamePlay; it only sends the window's awake and destroy on to that
-    /// type's own InitUI and Destroy.
+    /// Sends the gameplay window's awake and destroy on to its own InitUI and Destroy.
     /// </summary>
     [ObjectSystem]
     public class UIGamePlayAwakeSystem : AwakeSystem<UIGamePlay>
