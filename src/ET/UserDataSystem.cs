@@ -13,11 +13,8 @@ namespace ET
         }
     }
 
-    /// <summary>
-    /// Despite its name, this class runs UserData's Destroy logic.
-    /// </summary>
     [ObjectSystem]
-    public class UserDataLoadSystem : DestroySystem<UserData>
+    public class UserDataDestroySystem : DestroySystem<UserData>
     {
         protected override void Destroy(UserData self)
         {
