@@ -133,12 +133,12 @@ namespace ET
 
 			// Subscribes to the stage-wide touch event; Destroy must remove it so the event does
 			// not keep calling into a destroyed component.
-			FairyEvents.StageTouchBegin.Add(self.StageTouchBegin);
+			Stage.inst.onTouchBegin.Add(self.StageTouchBegin);
 		}
 
 		public static void Destroy(this TopUserComponent self)
 		{
-			FairyEvents.StageTouchBegin.Remove(self.StageTouchBegin);
+			Stage.inst.onTouchBegin.Remove(self.StageTouchBegin);
 		}
 
 		public static void StageTouchBegin(this TopUserComponent self, EventContext context)

@@ -82,7 +82,7 @@ namespace ET
             self.RefreshDice();
 
             self.Load3DTouzi();
-            FairyEvents.StageTouchBegin.Add(self.StageTouchBegin);
+            Stage.inst.onTouchBegin.Add(self.StageTouchBegin);
 
             // Guide step 102 explains the table once it is open.
             if (UserDataSystem.GetGuideId(UserData.Instance) == 102)
@@ -93,7 +93,7 @@ namespace ET
 
         public static void Destroy(this UIGamePlay self)
         {
-            FairyEvents.StageTouchBegin.Remove(self.StageTouchBegin);
+            Stage.inst.onTouchBegin.Remove(self.StageTouchBegin);
             GameObject.Destroy(self.diceRoot);
             foreach (var com in self.puzzleComs.Values)
             {
