@@ -16,50 +16,50 @@ namespace ET
             self.handRoot.transform.parent = player.playerRoot.transform;
             self.handRoot.transform.localPosition = Vector3.zero;
 
-            GameObject objHandBust = global::DataMgr.LoadGameObject<GameObject>("HandBust");
+            GameObject objHandBust = DataMgr.LoadGameObject<GameObject>("HandBust");
             self.handBust = GameObject.Instantiate(objHandBust);
             self.handBust.transform.parent = self.handRoot.transform;
             self.handBust.transform.localPosition = Vector2.zero;
             self.handBust.SetActive(false);
 
-            GameObject objHandLose = global::DataMgr.LoadGameObject<GameObject>("HandLose");
+            GameObject objHandLose = DataMgr.LoadGameObject<GameObject>("HandLose");
             self.handLose = GameObject.Instantiate(objHandLose);
             self.handLose.transform.parent = self.handRoot.transform;
             self.handLose.transform.localPosition = Vector2.zero;
             self.handLose.SetActive(false);
 
-            GameObject objHandPush = global::DataMgr.LoadGameObject<GameObject>("HandPush");
+            GameObject objHandPush = DataMgr.LoadGameObject<GameObject>("HandPush");
             self.handPush = GameObject.Instantiate(objHandPush);
             self.handPush.transform.parent = self.handRoot.transform;
             self.handPush.transform.localPosition = Vector2.zero;
             self.handPush.SetActive(false);
 
-            GameObject objHandWin = global::DataMgr.LoadGameObject<GameObject>("HandWin");
+            GameObject objHandWin = DataMgr.LoadGameObject<GameObject>("HandWin");
             self.handWin = GameObject.Instantiate(objHandWin);
             self.handWin.transform.parent = self.handRoot.transform;
             self.handWin.transform.localPosition = Vector2.zero;
             self.handWin.SetActive(false);
 
-            GameObject objHandBlackJack = global::DataMgr.LoadGameObject<GameObject>("HandBlackJack");
+            GameObject objHandBlackJack = DataMgr.LoadGameObject<GameObject>("HandBlackJack");
             self.handBlackJack = GameObject.Instantiate(objHandBlackJack);
             self.handBlackJack.transform.parent = self.handRoot.transform;
             self.handBlackJack.transform.localPosition = Vector2.zero;
             self.handBlackJack.SetActive(false);
 
-            GameObject objHandPerfect = global::DataMgr.LoadGameObject<GameObject>("HandPerfect");
+            GameObject objHandPerfect = DataMgr.LoadGameObject<GameObject>("HandPerfect");
             self.handPerfect = GameObject.Instantiate(objHandPerfect);
             self.handPerfect.transform.parent = self.handRoot.transform;
             self.handPerfect.transform.localPosition = Vector2.zero;
             self.handPerfect.SetActive(false);
 
-            GameObject objHandArrow = global::DataMgr.LoadGameObject<GameObject>("HandArrow");
+            GameObject objHandArrow = DataMgr.LoadGameObject<GameObject>("HandArrow");
             self.handArrow = GameObject.Instantiate(objHandArrow);
             self.handArrow.transform.parent = self.handRoot.transform;
             self.handArrow.transform.localPosition = new Vector3(0,1.85f,0);
             self.handArrow.SetActive(false);
             
             // 异步加载
-            global::DataMgr.LoadGameObject<GameObject>("HandInfo", (ohandInfo) =>
+            DataMgr.LoadGameObject<GameObject>("HandInfo", (ohandInfo) =>
             {
                 GameObject ObjInfo = GameObject.Instantiate(ohandInfo);
                 ObjInfo.transform.parent = self.handRoot.transform;
@@ -70,7 +70,7 @@ namespace ET
             });
             
             
-           global::DataMgr.LoadGameObject<GameObject>("HandChip", (ohandChip) =>
+           DataMgr.LoadGameObject<GameObject>("HandChip", (ohandChip) =>
             {
                 GameObject ObjInfo = GameObject.Instantiate(ohandChip);
                 ObjInfo.transform.parent = self.handRoot.transform;
@@ -194,7 +194,7 @@ namespace ET
         
         private static void AddChipGameObject(this Hand self,int chipNum)
         {
-            var objChip = global::DataMgr.LoadGameObject<GameObject>(GetChipName(chipNum));
+            var objChip = DataMgr.LoadGameObject<GameObject>(GetChipName(chipNum));
             if (objChip != null)
             {
                 var offsetY = -4;
@@ -214,7 +214,7 @@ namespace ET
                 {
                     // 筹码添加完成
                     var scene = self.DomainScene();
-                    Singleton<EventSystem>.Instance.Publish(scene, new UIEvent.ShowHideBetTotalAmount(){ IsShow = true});
+                    EventSystem.Instance.Publish(scene, new UIEvent.ShowHideBetTotalAmount(){ IsShow = true});
                 });
                 self.goChips.Add(go);
             }
@@ -301,7 +301,7 @@ namespace ET
                 // 向下移动
                 se.Append(card.objCard.transform.DOLocalMove(new Vector3(x, y, z), animTime));
                     
-                await Singleton<TimerComponent>.Instance.WaitAsync(t);
+                await TimerComponent.Instance.WaitAsync(t);
             }
             await ETTask.CompletedTask;
         }
@@ -312,7 +312,7 @@ namespace ET
             {
                 self.handBlackJack.SetActive(true);
 
-                await Singleton<TimerComponent>.Instance.WaitAsync(1200);
+                await TimerComponent.Instance.WaitAsync(1200);
 
                 self.handBlackJack.SetActive(false);
             }
@@ -320,7 +320,7 @@ namespace ET
             {
                 self.handPerfect.SetActive(true);
 
-                await Singleton<TimerComponent>.Instance.WaitAsync(1000);
+                await TimerComponent.Instance.WaitAsync(1000);
 
                 self.handPerfect.SetActive(false);
             }
@@ -555,7 +555,7 @@ namespace ET
         private static void CopyChipGameObject(this Hand self,string chipName)
         {
             // chipName is "Chip<amount>"; the prefab is that amount's denomination, as AddChipGameObject picks it.
-            var objChip = global::DataMgr.LoadGameObject<GameObject>(GetChipName(int.Parse(chipName.Replace("Chip", ""))));
+            var objChip = DataMgr.LoadGameObject<GameObject>(GetChipName(int.Parse(chipName.Replace("Chip", ""))));
             if (objChip != null)
             {
                 var offsetX = RandomGenerator.RandomNumber(-150, 150);
@@ -638,7 +638,7 @@ namespace ET
                 }); ;
             }
             
-            await Singleton<TimerComponent>.Instance.WaitAsync(900);
+            await TimerComponent.Instance.WaitAsync(900);
             await ETTask.CompletedTask;
         }
     }

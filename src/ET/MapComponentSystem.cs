@@ -33,7 +33,7 @@ namespace ET
             self.localMapId = 1;
             // The 50 ms wait lets the panel lay out, so mapRoot.size is read after it has its real
             // size.
-            await Singleton<TimerComponent>.Instance.WaitAsync(50);
+            await TimerComponent.Instance.WaitAsync(50);
             var num = self.eMapSize == EMapSize.Small ? 4 : 1;
             // Small maps keep four node widths of room on the right of the marker, big maps one;
             // at 153 per node a small map's offset is the root width minus 612.
@@ -126,7 +126,7 @@ namespace ET
                 self.mPanel.TweenFade(1f, 0.5f);
                 self.mPanel.TweenScaleY(1f, 0.5f);
             }
-            await Singleton<TimerComponent>.Instance.WaitAsync(600);
+            await TimerComponent.Instance.WaitAsync(600);
             float totalX = 0f;
             float time = 0.2f * step;
             var count = step;
@@ -150,13 +150,13 @@ namespace ET
             }
             await self.TweenMoveXStep(self.mapRoot.x + totalX, time, step);
             self.TweenMoveEnd();
-            await Singleton<TimerComponent>.Instance.WaitAsync(500);
+            await TimerComponent.Instance.WaitAsync(500);
             if(self.eMapSize == EMapSize.Big)
             {
                 self.mPanel.TweenFade(0f, 0.5f);
                 self.mPanel.TweenScaleY(0.3f, 0.5f);
             }
-            await Singleton<TimerComponent>.Instance.WaitAsync(600);
+            await TimerComponent.Instance.WaitAsync(600);
             self.IsMoving = false;
             await ETTask.CompletedTask;
         }
@@ -179,7 +179,7 @@ namespace ET
             }
             // Waits 50 ms past the tween, then sets the final x and y directly so any float drift
             // from the tweens is cleared.
-            await Singleton<TimerComponent>.Instance.WaitAsync((long)(duration * 1000f) + 50);
+            await TimerComponent.Instance.WaitAsync((long)(duration * 1000f) + 50);
             tran.localPosition = new UnityEngine.Vector3(tran.localPosition.x, localy, tran.localPosition.z);
             self.mapRoot.x = posx;
             await ETTask.CompletedTask;

@@ -195,16 +195,16 @@ namespace ET
                 self.splitComp.BitChipAdd(chip);
             }
              
-            await Singleton<TimerComponent>.Instance.WaitAsync(1000);
+            await TimerComponent.Instance.WaitAsync(1000);
 
             var card1 = await DeckComponentSystem.DrawCard(DeckComponent.Instance);
             self.splitComp.AddCard(card1);
             
-            await Singleton<TimerComponent>.Instance.WaitAsync(1000);
+            await TimerComponent.Instance.WaitAsync(1000);
             var card2 = await DeckComponentSystem.DrawCard(DeckComponent.Instance);
             self.handComp.AddCard(card2); 
             
-            await Singleton<TimerComponent>.Instance.WaitAsync(1000);
+            await TimerComponent.Instance.WaitAsync(1000);
             self.splitComp.ShowTotalValue();
             await ETTask.CompletedTask;
         }

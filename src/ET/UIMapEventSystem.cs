@@ -62,7 +62,7 @@ namespace ET
 					holder.SetNativeObject(wrapper);
 				}, false);
 			//播放动画
-			await Singleton<TimerComponent>.Instance.WaitAsync(2000);
+			await TimerComponent.Instance.WaitAsync(2000);
 
 			UIManageSystem.CloseUI(UIManage.Instance, WindowId.UIMapEvent);
 

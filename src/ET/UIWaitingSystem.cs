@@ -43,7 +43,7 @@ namespace ET
 		/// </summary>
 		public static async ETTask coTimeOut(this UIWaiting self, ETCancellationToken cancellationToken)
 		{
-			await Singleton<TimerComponent>.Instance.WaitAsync(15000, cancellationToken);
+			await TimerComponent.Instance.WaitAsync(15000, cancellationToken);
 
 			// Destroying the window cancels the token, so a window closed early never clears the
 			// purchase flag.

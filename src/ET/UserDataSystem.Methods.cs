@@ -88,7 +88,7 @@ namespace ET
             }
             if (self.userInfo.guide_id == 111)
             {
-                var mapNode = global::DataMgr.tables.TbMapNode.Get(13);
+                var mapNode = DataMgr.tables.TbMapNode.Get(13);
                 ShowWindowData pms = new ShowWindowData();
                 pms.data = mapNode;
                 UIManageSystem.ShowUI(UIManage.Instance, WindowId.UIMapEvent, pms);
@@ -471,15 +471,15 @@ namespace ET
                 atlasInfo2.id = max + 20;
                 AtlasInfo atlasInfo3 = new AtlasInfo();
                 atlasInfo3.id = max + 30;
-                if (global::DataMgr.tables.TbPuzzleConfig.DataMap.ContainsKey(atlasInfo.id))
+                if (DataMgr.tables.TbPuzzleConfig.DataMap.ContainsKey(atlasInfo.id))
                 {
                     self.userInfo.collectingTask.Add(atlasInfo.id, atlasInfo);
                 }
-                if (global::DataMgr.tables.TbPuzzleConfig.DataMap.ContainsKey(atlasInfo2.id))
+                if (DataMgr.tables.TbPuzzleConfig.DataMap.ContainsKey(atlasInfo2.id))
                 {
                     self.userInfo.collectingTask.Add(atlasInfo2.id, atlasInfo2);
                 }
-                if (global::DataMgr.tables.TbPuzzleConfig.DataMap.ContainsKey(atlasInfo3.id))
+                if (DataMgr.tables.TbPuzzleConfig.DataMap.ContainsKey(atlasInfo3.id))
                 {
                     self.userInfo.collectingTask.Add(atlasInfo3.id, atlasInfo3);
                 }
