@@ -3,8 +3,6 @@ using System.Threading.Tasks;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine;
 
 public abstract class BaseStep
 {

@@ -4,11 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using UnityEngine;
 using UnityEngine.Purchasing;
-using SimpleJSON;
-using ET;
-using DG.Tweening;
 using QFramework;
 
 public class DataMgr

@@ -2,7 +2,6 @@ using ET;
 using SimpleJSON;
 using UnityEngine;
 using DG.Tweening;
-using SimpleJSON;
 /// <summary>
 /// 初始化数据步骤
 /// 负责加载和解析游戏数据表

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
 using DG.Tweening;
-using UnityEngine;
 
 /// <summary>
 /// 加载步骤管理器

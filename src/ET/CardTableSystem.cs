@@ -15,8 +15,7 @@ namespace ET
     [FriendOf(typeof(DeckComponent))]
     [FriendOf(typeof(CardComponent))]
     [FriendOf(typeof(Card))]
-    [FriendOfAttribute(typeof(ET.CardTable))]
-    [FriendOfAttribute(typeof(ET.SceneHelper))]
+    [FriendOf(typeof(SceneHelper))]
     public static class CardTableSystem
     {
         /// <summary>
@@ -153,7 +152,7 @@ namespace ET
         /// <param name="chips"></param>
         public static async ETTask PlayerBetChipSplit(this CardTable self, int[] chips)
         {
-            Player player = self.GetPlayerBySeatIndex(0); ;
+            Player player = self.GetPlayerBySeatIndex(0);
             await PlayerSystem.Split(player,chips);
             EventSystem.Instance.Publish(SceneHelper.DomainScene(self), new ShowHideGameBtnsPanel()
             {

@@ -22,7 +22,7 @@ namespace ET
         }
     }
 
-    [FriendOfAttribute(typeof(ET.DeckComponent))]
+    [FriendOf(typeof(DeckComponent))]
     public static  class DeckComponentSystem
     {
         /// <summary>

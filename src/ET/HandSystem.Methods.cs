@@ -635,7 +635,7 @@ namespace ET
                 go.transform.DOLocalMove(endPos, 0.8f).OnComplete(() =>
                 {
                     go.SetActive(false);
-                }); ;
+                });
             }
             
             await TimerComponent.Instance.WaitAsync(900);
