@@ -239,8 +239,8 @@ namespace ET
         /// <returns></returns>
         private static async ETTask coCheckMasterIsBlackJack(this CardTable self)
         {
-            Player player = self.GetPlayerBySeatIndex(1);
-            Hand hand = PlayerSystem.GetCurrentHand(player);
+            Player master = self.GetPlayerBySeatIndex(1);
+            Hand hand = PlayerSystem.GetCurrentHand(master);
             await HandSystem.coCheckBlackJackTween(hand);
             // Dealer blackjack skips player actions and goes through coPlayerStand, which settles
             // the round from the player's stand.
@@ -252,13 +252,13 @@ namespace ET
             else
             {
                 //显示玩家按钮
-                Player play2 = self.GetPlayerBySeatIndex(0);
+                Player player = self.GetPlayerBySeatIndex(0);
                 EventSystem.Instance.Publish(SceneHelper.DomainScene(self), new ShowHideGameBtnsPanel()
                 {
                     IsShow = true,
-                    IsUseDouble = PlayerSystem.IsDoubleCurrentHand(play2),
-                    IsUseSplit = PlayerSystem.IsSplitCurrentHand(play2),
-                    HandTotalValue = PlayerSystem.TotalValueByCurrentHand(play2),
+                    IsUseDouble = PlayerSystem.IsDoubleCurrentHand(player),
+                    IsUseSplit = PlayerSystem.IsSplitCurrentHand(player),
+                    HandTotalValue = PlayerSystem.TotalValueByCurrentHand(player),
                 });
             }
         }

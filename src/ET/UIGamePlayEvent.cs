@@ -160,13 +160,13 @@ namespace ET
             var wD = UIManageSystem.Get(UIManage.Instance, WindowId.UIGamePlay);
             if (wD != null)
             {
-                var wD1 = wD.GetComponent<UIGamePlay>();
-                if (wD1 != null)
+                var gamePlay = wD.GetComponent<UIGamePlay>();
+                if (gamePlay != null)
                 {
                     // IsShow false leaves the insurance panel unchanged here.
                     if (args.IsShow)
                     {
-                        UIGamePlaySystem.ShowInsuredPanel(wD1, args.BuyInsuredChipNum);
+                        UIGamePlaySystem.ShowInsuredPanel(gamePlay, args.BuyInsuredChipNum);
                     }
                 }
             }
