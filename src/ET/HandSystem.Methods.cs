@@ -356,11 +356,11 @@ namespace ET
             // hand.
             card.objCard.transform.localPosition = new Vector3(oldPos.x,oldPos.y,-oldPos.z);
             
-            var x = -0.5f + 0.33f * number;   // 计算卡牌横坐标
+            var x = -0.5f + Hand.CARD_SPACING_DISTANCE * number;   // 计算卡牌横坐标
             
             if (number > 2)
             {
-                x = -0.5f + 0.33f * number - 0.165f*(number-2); 
+                x = -0.5f + Hand.CARD_SPACING_DISTANCE * number - 0.165f*(number-2); 
                 
                 // 向左平移已显示出的牌 移动最新一张，保证左右卡牌间距一致
                 foreach (var card2 in self.Cards)

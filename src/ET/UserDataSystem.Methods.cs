@@ -401,7 +401,7 @@ namespace ET
 
         private static void LoadData(this UserData self)
         {
-            var str = PlayerPrefs.GetString("BlackJackUserInfo", "");
+            var str = PlayerPrefs.GetString(UserData.PlayerPrefsName, "");
             if (str != "")
             {
                 self.userInfo = JsonConvert.DeserializeObject<UserInfo>(str);
@@ -498,7 +498,7 @@ namespace ET
         private static void SaveData(this UserData self)
         {
             var str = JsonConvert.SerializeObject(self.userInfo);
-            PlayerPrefs.SetString("BlackJackUserInfo", str);
+            PlayerPrefs.SetString(UserData.PlayerPrefsName, str);
             PlayerPrefs.Save();
         }
     }
