@@ -157,8 +157,7 @@ namespace ET
                 // Depends on the object being named "Chip<amount>", as AddChipGameObject names it.
                 // A name with any other prefix, such as the "winChip…" copies, makes int.Parse
                 // throw.
-                var num = int.Parse(self.goChips[i].name.Replace("Chip", ""));
-                arrChips[i] = num;
+                arrChips[i] = int.Parse(self.goChips[i].name.Replace("Chip", ""));
             }
 
             return arrChips;
@@ -287,7 +286,7 @@ namespace ET
             {
                 // 上移+下移
                 var t = 1000;
-                var animTime = (float)(t / 2 / 1000f);
+                var animTime = t / 2 / 1000f;
                 var card = self.Cards[1];
                 var x = card.objCard.transform.localPosition.x;
                 var y = card.objCard.transform.localPosition.y;

@@ -92,8 +92,7 @@ namespace ET
 
         public static MapNode GetMapNodeByLocal(this MapComponent self)
         {
-            var mapId = self.localMapId;
-            return self.mMapNodeDict[mapId];
+            return self.mMapNodeDict[self.localMapId];
         }
 
         /// <summary>

@@ -173,16 +173,14 @@ namespace ET
 			.OnUpdate((tweener)=>{
 				// The value is floored so the cash count only ever shows whole numbers while it
 				// climbs.
-				var r = string.Format("{0:N0}", (Mathf.Floor(tweener.value.x)));
-				self.txtCash.text = r;
+				self.txtCash.text = string.Format("{0:N0}", Mathf.Floor(tweener.value.x));
 			});
 		}
 
 		public static void TweenToDice(this TopUserComponent self, int start, int end)
 		{
 			// The dice count is set straight to the end value with no animation; start is ignored.
-			var r = string.Format("{0:N0}", (Mathf.Floor(end)));
-			self.txtDice.text = r;
+			self.txtDice.text = string.Format("{0:N0}", Mathf.Floor(end));
 		}
 	}
 }

@@ -30,7 +30,7 @@ namespace ET
 
             self.listView = self.mPanel.GetChild("list").asCom.GetChild("list").asList;
             //处理长屏机型
-            if((float)Screen.height / (float)Screen.width > 1.78)
+            if((float)Screen.height / Screen.width > 1.78)
             {
                 self.listView.height -= 80f;
                 self.listView.y -= 12f;
@@ -46,8 +46,8 @@ namespace ET
         //加载item
         public static void RenderListItem(this UICollect self, int index, GObject obj)
         {
-            var cfg = (obj.data as PuzzleConfig);
-            var holder = (obj.asCom.GetChild("holder").asGraph);
+            var cfg = obj.data as PuzzleConfig;
+            var holder = obj.asCom.GetChild("holder").asGraph;
             // Each render makes a new prefab copy and a new PuzzleComponent for the holder.
             var go = UnityEngine.Object.Instantiate(self.ItemPuzzlePrefab);
             new PuzzleComponent().Init(go, cfg);

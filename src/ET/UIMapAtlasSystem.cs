@@ -141,10 +141,7 @@ namespace ET
 				bg.visible = false;
 				GLoader loader = (GLoader)obj.asCom.GetChild("loader");
 				DataMgr.LoadGameObject<Sprite>(string.Format("piece_{0}", data),
-					(ret) => { 
-						NTexture texture = new NTexture(ret);
-						loader.texture = texture;
-					}, false);
+					(ret) => { loader.texture = new NTexture(ret); }, false);
 			}
 		}
 	}

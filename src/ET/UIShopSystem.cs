@@ -98,14 +98,14 @@ namespace ET
 			var icon = obj.asCom.GetChild("icon").asLoader;
 			icon.url = "ui://UIMainPackage/" + string.Format("dice{0}", index+1);
 			var btnBuy = obj.asCom.GetChild("btnBuy").asButton;
-			// Dice are paid for in coins, so price and amount are cast to int for display.
+			// Dice are paid for in coins, so the price is cast to int for display.
 			btnBuy.title = string.Format("{0:N0}",(int)cfg.price_num);
 			btnBuy.onClick.Set(() => 
 			{
 				UserDataSystem.ShopCoinBuyDice(UserData.Instance, cfg);
 			});
 			var txtnum = obj.asCom.GetChild("txtName").asTextField;
-			txtnum.text = string.Format("X {0}",(int)cfg.product_num);
+			txtnum.text = string.Format("X {0}",cfg.product_num);
 		}
 	}
 }
