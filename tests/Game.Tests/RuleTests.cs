@@ -1,4 +1,4 @@
-// The rules and branches the jobs rest on: hands, the dealer, settlement, chips, cash, dice, pieces, the guide,
+// The rules and branches the game rests on: hands, the dealer, settlement, chips, cash, dice, pieces, the guide,
 // the profile, purchases, sound, tables and the library pieces. Table cases order the shoe, then play by taps.
 using System;
 using System.Collections.Generic;

@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 14 to 27: map events, collect, shop and purchases, menus, leaving the table, sound, rating, library pieces.</summary>
-    public class JobTests2
+    /// <summary>Map events, collect, shop and purchases, menus, leaving the table, sound, rating, library pieces.</summary>
+    public class MapShopAndMenuTests
     {
         /// <summary>Moves both maps from node 1 as a roll of this sum does, then lets the event play for 2 s.</summary>
         static void MoveMapsAndPlayEvent(int step)

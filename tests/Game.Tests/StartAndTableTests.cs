@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 1 to 13: start, login, profile, tutorial and the card table with the dice and map.</summary>
-    public class JobTests1
+    /// <summary>Start, login, profile, tutorial and the card table with the dice and map.</summary>
+    public class StartAndTableTests
     {
         static Hand PlayerHand => CardTable.Instance.mPlayer.handComp;
         static Hand DealerHand => CardTable.Instance.mMaster.handComp;
