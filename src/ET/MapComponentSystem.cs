@@ -34,10 +34,10 @@ namespace ET
             // The 50 ms wait lets the panel lay out, so mapRoot.size is read after it has its real
             // size.
             await TimerComponent.Instance.WaitAsync(50);
-            var num = self.eMapSize == EMapSize.Small ? 4 : 1;
+            var roomNodes = self.eMapSize == EMapSize.Small ? 4 : 1;
             // Small maps keep four node widths of room on the right of the marker, big maps one;
             // at 153 per node a small map's offset is the root width minus 612.
-            self.mOffsetX = (self.mapRoot.size.x) - 153 * num;
+            self.mOffsetX = (self.mapRoot.size.x) - 153 * roomNodes;
             var imgX = self.mOffsetX - self.localImg.width / 2 - 108;
             self.localImg.SetXY(imgX, self.localImg.y); 
 
@@ -203,13 +203,11 @@ namespace ET
             {
                 if(curX + map.x < -3000)
                 {
-                    var r = map.x + self.mTotalWidth;
-                    map.SetPosition(r, 0f, 0f);
+                    map.SetPosition(map.x + self.mTotalWidth, 0f, 0f);
                 }
                 if(curX + map.x > self.mapRoot.width + 1000)
                 {
-                    var r = map.x - self.mTotalWidth;
-                    map.SetPosition(r, 0f, 0f);
+                    map.SetPosition(map.x - self.mTotalWidth, 0f, 0f);
                 }
                 map.SetPosition(map.x + moveX, 0f, 0f);
             }

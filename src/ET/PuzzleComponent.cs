@@ -89,10 +89,10 @@ namespace ET
 				//更新已解锁的碎片
 				if(atlasInfo != null)
 				{
-					var flag = atlasInfo.collectAtlas.Contains(id);
+					var isCollected = atlasInfo.collectAtlas.Contains(id);
 					// Pieces are hidden once the puzzle is finished, since the full picture
 					// already covers them.
-					if(flag && !isComplete)
+					if(isCollected && !isComplete)
 					{
 						self.LoadPieceItem(id, self.pieces[i]);
 					}

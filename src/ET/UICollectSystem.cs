@@ -57,10 +57,10 @@ namespace ET
             // config is set.
             obj.onClick.Clear();
             obj.onClick.Set(()=>{
-                var flag = UserData.Instance.IsCollectFullById(cfg.id);
+                var isComplete = UserData.Instance.IsCollectFullById(cfg.id);
                 // Only finished puzzles open the image viewer; tapping an unfinished one does
                 // nothing.
-                if(flag)
+                if(isComplete)
                 {
                     var showData = new ShowWindowData();
                     showData.data = cfg.id;
